@@ -35,7 +35,7 @@ namespace ELROREL.UI
 		/// <summary>
 		/// 播放
 		/// </summary>
-		public void Play( int group, Action callback)
+		public void Play( int group, Action callback = null)
 		{
 			// A slowed or paused time scale is raised back to 1 before the transition.
 			if( Time.timeScale < 1f)

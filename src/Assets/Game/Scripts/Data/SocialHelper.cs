@@ -1,3 +1,5 @@
+using System;
+using UnityEngine;
 using ELROREL.Core;
 
 namespace Assets.Game.Scripts.Data
@@ -24,6 +26,12 @@ namespace Assets.Game.Scripts.Data
 
         public void Authenticate(bool enableLog)
         {
+            Social.localUser.Authenticate(isIOS() ? (Action<bool>)onIOSAuthenticateHandler : onAndroidAuthenticateHandler);
+        }
+
+        private bool isIOS()
+        {
+            return Application.platform == RuntimePlatform.IPhonePlayer;
         }
 
         private void onIOSAuthenticateHandler(bool result)
@@ -38,7 +46,7 @@ namespace Assets.Game.Scripts.Data
 
         public void ReportScore(long score, string board)
         {
-
+            Social.ReportScore(score, board, isIOS() ? (Action<bool>)onIOSReportScoreHandler : onAndroidReportScoreHandler);
         }
 
         private void onIOSReportScoreHandler(bool result)
@@ -54,6 +62,7 @@ namespace Assets.Game.Scripts.Data
         public void ShowLeaderBoard()
         {
             Debuger.Log("[SocialHelper]: ShowLeaderBoard");
+            Social.ShowLeaderboardUI();
         }
     }
 }

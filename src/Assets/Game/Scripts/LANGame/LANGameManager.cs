@@ -5,7 +5,7 @@ using Assets.Game.Scripts.UI;
 using UnityEngine;
 using UnityEngine.Networking;
 using ELROREL.Core;
-using ELROREL.Core.gbb;
+using static ELROREL.Core.gbb;
 using ELROREL.Core.Manager;
 
 namespace Assets.Game.Scripts.LANGame

@@ -38,7 +38,7 @@ namespace Assets.Game.Scripts.UI
 		/// <summary>
 		/// 玩家对象。
 		/// </summary>
-		public LANPlayer.LANPlayerObject playerObject;
+		public LANGame.LANPlayer.LANPlayerObject playerObject;
 
 		private Vector3 _position;
 
@@ -55,7 +55,7 @@ namespace Assets.Game.Scripts.UI
 		/// </summary>
 		/// <param name="uiLANGame">联机游戏模式UI脚本。</param>
 		/// <param name="playerObject">玩家对象数据。</param>
-		public void Reset(UILANGame uiLANGame, LANPlayer.LANPlayerObject playerObject)
+		public void Reset(UILANGame uiLANGame, LANGame.LANPlayer.LANPlayerObject playerObject)
 		{
 			this.uiLANGame = uiLANGame;
 			this.playerObject = playerObject;

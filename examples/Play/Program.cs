@@ -1,0 +1,146 @@
+// The Unity player's part: builds the first scene and runs frames; standard input is the
+// touchscreen and the display:
+//   tap NAME            NGUI press, release and click on the first active object of that name
+//   wait SECONDS        runs frames for that long
+//   contact NAME OTHER  the physics engine's report that the two met
+//   screen              prints the active labels' texts and the lines drawn with GUI
+//   quit
+// With no input it runs a few seconds of frames and exits.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+public static class Program
+{
+    const float FRAME = 1 / 30f;
+
+    public static void Main()
+    {
+        Scenes.Boot();
+        EngineLoop.Frame(FRAME);
+        bool anyCommand = false;
+        for (string line; (line = Console.ReadLine()) != null; )
+        {
+            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#"))
+            {
+                continue;
+            }
+            anyCommand = true;
+            Console.WriteLine("> " + line.Trim());
+            if (words[0] == "quit")
+            {
+                return;
+            }
+            if (!Commands.Run(words))
+            {
+                Console.WriteLine("unknown command: " + line.Trim());
+            }
+            if (Application.quitRequested)
+            {
+                return;
+            }
+        }
+        if (!anyCommand)
+        {
+            EngineLoop.Run(5f, FRAME);
+        }
+    }
+}
+
+public static class Commands
+{
+    public static bool Run(string[] words)
+    {
+        switch (words[0])
+        {
+            case "wait" when words.Length == 2:
+                EngineLoop.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+                return true;
+            case "tap" when words.Length == 2:
+                Tap(words[1]);
+                return true;
+            case "contact" when words.Length == 3:
+                Contact(words[1], words[2]);
+                return true;
+            case "screen":
+                foreach (string text in Screen())
+                {
+                    Console.WriteLine("  | " + text);
+                }
+                return true;
+        }
+        return false;
+    }
+
+    static GameObject find(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        if (go == null)
+        {
+            Console.WriteLine("no active object named " + name);
+        }
+        return go;
+    }
+
+    /// <summary>A finger on an NGUI object: press, release and click, then one frame.</summary>
+    public static void Tap(string name)
+    {
+        GameObject go = find(name);
+        if (go != null)
+        {
+            UICamera.Notify(go, "OnPress", true);
+            UICamera.Notify(go, "OnPress", false);
+            UICamera.Notify(go, "OnClick", null);
+            EngineLoop.Frame(1 / 30f);
+        }
+    }
+
+    /// <summary>
+    /// The two met: OnTriggerEnter to NAME when OTHER's collider is a trigger, else
+    /// OnCollisionEnter to both, each with the other's collider and their relative velocity.
+    /// </summary>
+    public static void Contact(string name, string otherName)
+    {
+        GameObject go = find(name);
+        GameObject other = find(otherName);
+        if (go == null || other == null)
+        {
+            return;
+        }
+        Collider collider = go.GetComponentInChildren<Collider>();
+        Collider otherCollider = other.GetComponentInChildren<Collider>();
+        if (otherCollider.isTrigger)
+        {
+            go.SendMessage("OnTriggerEnter", otherCollider, SendMessageOptions.DontRequireReceiver);
+        }
+        else
+        {
+            Vector3 velocity = velocityOf(other) - velocityOf(go);
+            go.SendMessage("OnCollisionEnter", new Collision(otherCollider, velocity), SendMessageOptions.DontRequireReceiver);
+            other.SendMessage("OnCollisionEnter", new Collision(collider, -velocity), SendMessageOptions.DontRequireReceiver);
+        }
+        EngineLoop.Frame(1 / 30f);
+    }
+
+    static Vector3 velocityOf(GameObject go)
+    {
+        Rigidbody body = go.GetComponentInParent<Rigidbody>();
+        return body != null ? body.velocity : Vector3.zero;
+    }
+
+    /// <summary>The texts of the active labels, then the lines drawn with GUI this frame.</summary>
+    public static System.Collections.Generic.List<string> Screen()
+    {
+        var texts = new System.Collections.Generic.List<string>();
+        foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+        {
+            if (label.enabled && label.gameObject.activeInHierarchy && !string.IsNullOrEmpty(label.text))
+            {
+                texts.Add(label.name + ": " + label.text);
+            }
+        }
+        texts.AddRange(GUI.lines);
+        return texts;
+    }
+}

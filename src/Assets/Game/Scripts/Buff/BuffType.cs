@@ -1,0 +1,8 @@
+namespace Assets.Game.Scripts.Buff
+{
+    public enum BuffType
+    {
+        None,
+        Reverse
+    }
+}

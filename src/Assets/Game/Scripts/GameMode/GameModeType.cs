@@ -1,0 +1,10 @@
+namespace Assets.Game.Scripts.GameMode
+{
+    public enum GameModeType
+    {
+        EndlessMode,
+        CollectionMode,
+        DestroyMode,
+        OccupyMode
+    }
+}

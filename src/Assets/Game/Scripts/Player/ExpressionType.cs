@@ -1,0 +1,9 @@
+namespace Assets.Game.Scripts.Player
+{
+    public enum ExpressionType
+    {
+        Bored,
+        Angry,
+        Panic
+    }
+}

@@ -1,0 +1,8 @@
+namespace Assets.Game.Scripts.UI
+{
+    public enum UIShopOpenType
+    {
+        Gold,
+        Car
+    }
+}

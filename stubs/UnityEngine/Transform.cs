@@ -1,0 +1,92 @@
+// Stand-in for UnityEngine.Transform (hierarchy; local and world position, rotation, scale)
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine;
+
+public class Transform : Component, IEnumerable
+{
+    internal Transform _parent;
+    internal List<Transform> children = new List<Transform>();
+    public Vector3 localPosition;
+    public Quaternion localRotation = Quaternion.identity;
+    public Vector3 localScale = Vector3.one;
+
+    public Transform parent { get => _parent; set => SetParent(value, true); }
+    public void SetParent(Transform p, bool worldPositionStays = true)
+    {
+        if (p == _parent) return;
+        Vector3 pos = position, scale = lossyScale;
+        Quaternion rot = rotation;
+        bool was = gameObject.activeInHierarchy;
+        _parent?.children.Remove(this);
+        _parent = p;
+        p?.children.Add(this);
+        if (worldPositionStays)
+        {
+            position = pos;
+            rotation = rot;
+            Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+            localScale = new Vector3(scale.x / ps.x, scale.y / ps.y, scale.z / ps.z);
+        }
+        Engine.ActiveChanged(gameObject, was);
+    }
+    public Transform root => _parent == null ? this : _parent.root;
+    public int childCount => children.Count;
+    public Transform GetChild(int index) => children[index];
+    public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
+    public bool IsChildOf(Transform p) => this == p || (_parent != null && _parent.IsChildOf(p));
+
+    // Path "a/b" below this transform, inactive children included
+    public Transform Find(string path)
+    {
+        Transform t = this;
+        foreach (string part in path.Split('/'))
+            if ((t = t.children.Find(c => c.gameObject.name == part)) == null) return null;
+        return t;
+    }
+
+    public Vector3 position
+    {
+        get => _parent == null ? localPosition : _parent.TransformPoint(localPosition);
+        set => localPosition = _parent == null ? value : _parent.InverseTransformPoint(value);
+    }
+    public Quaternion rotation
+    {
+        get => _parent == null ? localRotation : _parent.rotation * localRotation;
+        set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
+    }
+    public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+    public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+    public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
+    public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+    public Vector3 right => rotation * Vector3.right;
+    public Vector3 up => rotation * Vector3.up;
+
+    public Matrix4x4 localToWorldMatrix
+    {
+        get
+        {
+            Matrix4x4 m = Matrix4x4.TRS(localPosition, localRotation, localScale);
+            return _parent == null ? m : _parent.localToWorldMatrix * m;
+        }
+    }
+    public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
+
+    public Vector3 TransformPoint(Vector3 p)
+    {
+        Vector3 x = localPosition + localRotation * Vector3.Scale(localScale, p);
+        return _parent == null ? x : _parent.TransformPoint(x);
+    }
+    public Vector3 InverseTransformPoint(Vector3 p)
+    {
+        Vector3 x = Quaternion.Inverse(localRotation) * ((_parent == null ? p : _parent.InverseTransformPoint(p)) - localPosition);
+        return new Vector3(x.x / localScale.x, x.y / localScale.y, x.z / localScale.z);
+    }
+    public Vector3 TransformDirection(Vector3 d) => rotation * d;
+    public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+    public void Translate(Vector3 t) => position += TransformDirection(t);
+    public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
+    public void LookAt(Transform target) => LookAt(target.position);
+    public void LookAt(Vector3 worldPosition) { if (worldPosition != position) rotation = Quaternion.LookRotation(worldPosition - position); }
+}
