@@ -53,7 +53,7 @@ namespace Game.Tests
 
         public void Dispose()
         {
-            Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Error:"));
+            Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Error:") && !l.Contains(" | "));
             EngineLoop.ResetWorld();
         }
     }

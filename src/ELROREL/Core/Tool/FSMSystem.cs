@@ -55,6 +55,7 @@ namespace ELROREL.Core.Tool
 				Debuger.LogWarning( "[FSMSystem]: no transition " + transition);
 				return;
 			}
+			Debuger.Log( "[FSMSystem]: " + _currentState.id + " --" + transition + "--> " + stateID);
 			currentState = _states[stateID];
 		}
 

@@ -23,6 +23,7 @@ namespace Assets.Game.Scripts.Player.Computer.State
 
         public override void Enter()
         {
+            _followPath = null;
             _path = PlayerObject.GetNavMeshPath(computer.controller.myRigidbody.position, ItemManager.Instance.item.myTransform.position);
             if (_path.status == NavMeshPathStatus.PathComplete)
             {
