@@ -74,7 +74,6 @@ namespace Game.Tests
             Assert.True(mode.isPlaying);
             EngineLoop.Run(2.5f);
             Assert.InRange(mode.gameTime, 2, 3);
-            Assert.Equal(mode.gameTime.ToString(), game.lab_Time.text);
 
             // a computer knocked off by the person gives the person a point
             Commands.Contact("Car(Clone)", "Computer");

@@ -1,11 +1,10 @@
-using Assets.Game.Scripts.GameMode;
 using UnityEngine;
 using ELROREL.Core;
 
 namespace Assets.Game.Scripts.UI
 {
     /// <summary>
-    /// In-game screen: shows the round's score and time; bubbles and score tips are put under it.
+    /// In-game screen: bubbles and score tips are put under it.
     /// </summary>
     [AddComponentMenu("Game/UI/UIGame")]
     public class UIGame : UIBase
@@ -15,9 +14,6 @@ namespace Assets.Game.Scripts.UI
         public static readonly string[] ANGRES = { "angry_0", "angry_1", "angry_2" };
         public static readonly string[] PANICS = { "panic_0", "panic_1", "panic_2" };
 
-        public UILabel lab_Score;
-        public UILabel lab_Time;
-
         public override void Init()
         {
         }
@@ -25,21 +21,10 @@ namespace Assets.Game.Scripts.UI
         public override void Reset()
         {
             Debuger.Log("[UIGame]: Reset");
-            this.Update();
         }
 
         public override void Dispose()
         {
-        }
-
-        private void Update()
-        {
-            if (BaseGameMode.Instance == null)
-            {
-                return;
-            }
-            this.lab_Score.text = BaseGameMode.Instance.score.ToString();
-            this.lab_Time.text = BaseGameMode.Instance.gameTime.ToString();
         }
     }
 }
