@@ -1,4 +1,4 @@
-// Stand-in for TNet's Serialization (binary ints and tagged objects: null, bool, int, float, string, Vector3, arrays of int, float, string, object).
+// Stand-in for TNet's Serialization (binary ints and tagged objects: null, bool, int, float, string, Vector3, arrays of int and of object).
 using System;
 using System.IO;
 using UnityEngine;
@@ -17,7 +17,7 @@ namespace TNet
             return reader.ReadInt32();
         }
 
-        private enum Tag : byte { Null, Bool, Int, Float, String, Vector3, IntArray, FloatArray, StringArray, ObjectArray }
+        private enum Tag : byte { Null, Bool, Int, Float, String, Vector3, IntArray, ObjectArray }
 
         public static void WriteObject(this BinaryWriter bw, object obj)
         {
@@ -32,14 +32,6 @@ namespace TNet
                 case int[] a:
                     bw.Write((byte)Tag.IntArray); WriteInt(bw, a.Length);
                     foreach (int x in a) bw.Write(x);
-                    break;
-                case float[] a:
-                    bw.Write((byte)Tag.FloatArray); WriteInt(bw, a.Length);
-                    foreach (float x in a) bw.Write(x);
-                    break;
-                case string[] a:
-                    bw.Write((byte)Tag.StringArray); WriteInt(bw, a.Length);
-                    foreach (string x in a) WriteObject(bw, x);
                     break;
                 case object[] a:
                     bw.Write((byte)Tag.ObjectArray); WriteInt(bw, a.Length);
@@ -61,8 +53,6 @@ namespace TNet
                 case Tag.String: return reader.ReadString();
                 case Tag.Vector3: return new Vector3(reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle());
                 case Tag.IntArray: return readArray(reader, r => r.ReadInt32());
-                case Tag.FloatArray: return readArray(reader, r => r.ReadSingle());
-                case Tag.StringArray: return readArray(reader, r => (string)ReadObject(r));
                 case Tag.ObjectArray: return readArray(reader, r => ReadObject(r));
                 default: throw new IOException("Unknown object tag " + (byte)tag);
             }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Animator and Animation (remember what was played; an Animator's end events fire after their delay)
+// Stand-in for UnityEngine.Animator and Animation (they remember what was played; an Animator's end events fire after their delay)
 using System;
 using System.Collections.Generic;
 
@@ -14,20 +14,17 @@ namespace UnityEngine
             public float delay;
         }
         public List<EndEvent> endEvents = new List<EndEvent>();
-        [NonSerialized] public List<string> played = new List<string>(); // not Unity API: states entered, in order
         [NonSerialized] List<KeyValuePair<string, float>> pending = new List<KeyValuePair<string, float>>();
+        [NonSerialized] public List<string> played = new List<string>(); // not Unity API
 
         // entering a state replaces the clip that was playing, so its end event is dropped
         void Enter(string state)
         {
-            played.Add(state);
             pending.Clear();
             foreach (EndEvent e in endEvents)
                 if (e.state == state) pending.Add(new KeyValuePair<string, float>(e.message, e.delay));
         }
-        public void Play(string stateName) { Enter(stateName); }
-        public void CrossFade(string stateName, float transitionDuration) { Enter(stateName); }
-        public void SetTrigger(string name) { Enter(name); }
+        public void Play(string stateName) { played.Add(stateName); Enter(stateName); }
 
         void Update()
         {
@@ -42,15 +39,10 @@ namespace UnityEngine
         }
     }
 
-    // legacy clips: the clip is art, so a clip plays until stopped or replaced
+    // legacy clips: the clip is art
     public class Animation : Behaviour
     {
-        [NonSerialized] public List<string> played = new List<string>(); // not Unity API: clips played, in order
-        [NonSerialized] string playing;
-
-        public bool isPlaying { get { return playing != null; } }
-        public bool Play(string animation) { played.Add(animation); playing = animation; return true; }
-        public void CrossFade(string animation) { Play(animation); }
-        public void Stop() { playing = null; }
+        [NonSerialized] public List<string> played = new List<string>(); // not Unity API
+        public void CrossFade(string animation) { played.Add(animation); }
     }
 }

@@ -7,11 +7,11 @@ namespace UnityEngine;
 
 public static class Time
 {
-    public static float time, deltaTime = 1 / 30f, unscaledDeltaTime = 1 / 30f, unscaledTime, fixedDeltaTime = 1 / 30f, timeScale = 1f, realtimeSinceStartup;
+    public static float time, deltaTime = 1 / 30f, unscaledDeltaTime = 1 / 30f, fixedDeltaTime = 1 / 30f, timeScale = 1f;
     public static int frameCount;
     internal static void Reset()
     {
-        time = unscaledTime = realtimeSinceStartup = 0f; frameCount = 0; timeScale = 1f;
+        time = 0f; frameCount = 0; timeScale = 1f;
         deltaTime = unscaledDeltaTime = fixedDeltaTime = 1 / 30f;
     }
 }
@@ -21,24 +21,18 @@ public static class Debug
     public static List<string> lines = new List<string>(); // not Unity API: every logged line
     static void Write(string s) { Console.WriteLine(s); lines.Add(s); }
     public static void Log(object message) => Write("" + message);
-    public static void Log(object message, Object context) => Log(message);
     public static void LogWarning(object message) => Write("Warning: " + message);
-    public static void LogWarning(object message, Object context) => LogWarning(message);
     public static void LogError(object message) => Write("Error: " + message);
-    public static void LogError(object message, Object context) => LogError(message);
-    public static void LogException(Exception e) => LogError(e);
-    public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
 }
 
-public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Russian = 30, Spanish = 34, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
-public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41 }
+public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, Android = 11 }
 public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 public static class Application
 {
     public static SystemLanguage systemLanguage = SystemLanguage.English;
     public static RuntimePlatform platform = RuntimePlatform.Android;
-    public static int targetFrameRate = -1;
     public static bool quitRequested; // not Unity API: set by Quit() for the host loop
     static string dataPath;
     public static string persistentDataPath
@@ -56,16 +50,16 @@ public static class Application
 
 public class YieldInstruction { }
 public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) => this.seconds = seconds; }
-public class AsyncOperation : YieldInstruction { public bool isDone => true; public float progress => 1f; }
+public class AsyncOperation : YieldInstruction { }
 
-[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName, int order = 0) { } }
-[AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
+[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+[AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; }
 [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 public sealed class RequireComponent : Attribute
 {
-    public Type m_Type0, m_Type1, m_Type2;
-    public RequireComponent(Type t0, Type t1 = null, Type t2 = null) { m_Type0 = t0; m_Type1 = t1; m_Type2 = t2; }
+    public Type m_Type0;
+    public RequireComponent(Type t0) { m_Type0 = t0; }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Camera and Screen (plain perspective/orthographic projection from the transform)
+// Stand-in for UnityEngine.Camera and Screen (plain perspective projection from the transform)
 using System;
 
 namespace UnityEngine
@@ -10,11 +10,8 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f, orthographicSize = 5f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
-        public bool orthographic;
-        float _aspect;
-        public float aspect { get { return _aspect > 0f ? _aspect : (float)Screen.width / Screen.height; } set { _aspect = value; } }
-        public void ResetAspect() { _aspect = 0f; }
+        public float fieldOfView = 60f;
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         // the first enabled camera on an active object tagged "MainCamera"
         public static Camera main
@@ -29,7 +26,7 @@ namespace UnityEngine
         // half extents of the view at depth z
         Vector2 Half(float z)
         {
-            float h = orthographic ? orthographicSize : (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z;
+            float h = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z;
             return new Vector2(h * aspect, h);
         }
         public Vector3 WorldToViewportPoint(Vector3 position)

@@ -17,8 +17,6 @@ public static class EngineLoop
         Time.unscaledDeltaTime = deltaTime;
         Time.deltaTime = Time.fixedDeltaTime = deltaTime * Time.timeScale;
         Time.time += Time.deltaTime;
-        Time.unscaledTime += deltaTime;
-        Time.realtimeSinceStartup += deltaTime;
         Engine.RunStarts();
         if (Time.deltaTime > 0f)
         {

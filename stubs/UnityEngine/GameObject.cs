@@ -25,7 +25,6 @@ public sealed class GameObject : Object
     }
     public GameObject(string name, params Type[] components) : this(name) { foreach (Type t in components) AddComponent(t); }
 
-    public GameObject gameObject => this;
     public bool activeSelf => _active;
     public bool activeInHierarchy => !isPrefab && !destroyed && _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
     public void SetActive(bool value)
@@ -50,15 +49,13 @@ public sealed class GameObject : Object
     internal void AddRequired(Type type)
     {
         foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-            foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                if (t != null && !t.IsAbstract && GetComponent(t) == null) AddComponent(t);
+            if (!r.m_Type0.IsAbstract && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
     }
     internal void Attach(Component c) { c.gameObject = this; components.Add(c); }
 
     public Component GetComponent(Type type) => components.Find(c => type.IsInstanceOfType(c) && !c.destroyed);
     public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
     public Component[] GetComponents(Type type) => components.FindAll(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
-    public T[] GetComponents<T>() => Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c);
     public T GetComponentInChildren<T>(bool includeInactive = false) { T[] a = GetComponentsInChildren<T>(includeInactive); return a.Length > 0 ? a[0] : default; }
     public T[] GetComponentsInChildren<T>(bool includeInactive = false)
     {
@@ -79,10 +76,6 @@ public sealed class GameObject : Object
         return default;
     }
 
-    public bool CompareTag(string tag) => this.tag == tag;
-    public static GameObject FindWithTag(string tag) => all.Find(g => g.tag == tag && g.activeInHierarchy);
-    public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-    public static GameObject[] FindGameObjectsWithTag(string tag) => all.FindAll(g => g.tag == tag && g.activeInHierarchy).ToArray();
     // A name, or a path "root/child/..." from a root object
     public static GameObject Find(string name)
     {

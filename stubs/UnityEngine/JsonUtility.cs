@@ -7,11 +7,11 @@ namespace UnityEngine;
 
 public static class JsonUtility
 {
-    public static string ToJson(object obj, bool prettyPrint = false)
+    public static string ToJson(object obj)
     {
         if (obj == null) return "";
         using var ms = new MemoryStream();
-        using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Indented = prettyPrint, IndentSize = 4, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
+        using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
             Serial.Write(w, obj.GetType(), obj, true);
         return System.Text.Encoding.UTF8.GetString(ms.ToArray());
     }

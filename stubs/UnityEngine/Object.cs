@@ -13,7 +13,6 @@ public class Object
 
     public static bool operator ==(Object a, Object b) => a is null ? b is null || b.destroyed : b is null ? a.destroyed : ReferenceEquals(a, b);
     public static bool operator !=(Object a, Object b) => !(a == b);
-    public static implicit operator bool(Object o) => o != null;
     public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
     public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
     public int GetInstanceID() => RuntimeHelpers.GetHashCode(this);
@@ -22,13 +21,9 @@ public class Object
     public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null, null);
     public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace = false) where T : Object => (T)Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object => (T)Cloner.Clone(original, parent, true, position, rotation);
-    public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
-    public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null, null);
-    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent = null) => Cloner.Clone(original, parent, true, position, rotation);
 
     // Destroy takes effect at the end of the frame (or t seconds later)
     public static void Destroy(Object obj, float t = 0f) { if (obj != null) Engine.pendingDestroys.Add((obj, Time.time + t)); }
-    public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
     public static void DontDestroyOnLoad(Object target)
     {
         GameObject go = target as GameObject ?? (target as Component)?.gameObject;

@@ -9,8 +9,6 @@ public static class PlayerPrefs
 {
     class Data
     {
-        public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-        public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
         public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
     }
     static Data data;
@@ -30,15 +28,8 @@ public static class PlayerPrefs
     }
     internal static void Clear() => data = null; // world reset, as a restart: the next access reads the file again
 
-    public static void SetInt(string key, int value) { DeleteKey(key); D.ints[key] = value; }
-    public static void SetFloat(string key, float value) { DeleteKey(key); D.floats[key] = value; }
-    public static void SetString(string key, string value) { DeleteKey(key); D.strings[key] = value; }
-    public static int GetInt(string key, int defaultValue = 0) => D.ints.TryGetValue(key, out int v) ? v : defaultValue;
-    public static float GetFloat(string key, float defaultValue = 0f) => D.floats.TryGetValue(key, out float v) ? v : defaultValue;
+    public static void SetString(string key, string value) { D.strings[key] = value; }
     public static string GetString(string key, string defaultValue = "") => D.strings.TryGetValue(key, out string v) ? v : defaultValue;
-    public static bool HasKey(string key) => D.ints.ContainsKey(key) || D.floats.ContainsKey(key) || D.strings.ContainsKey(key);
-    public static void DeleteKey(string key) { D.ints.Remove(key); D.floats.Remove(key); D.strings.Remove(key); }
-    public static void DeleteAll() => data = new Data();
     public static void Save()
     {
         Directory.CreateDirectory(Application.persistentDataPath);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Renderer, MeshRenderer and Material (no drawing; a material keeps its colours)
+// Stand-in for UnityEngine.Renderer and Material (no drawing; a material keeps its colours)
 using System;
 using System.Collections.Generic;
 
@@ -10,7 +10,6 @@ namespace UnityEngine
         Dictionary<string, Color> colors = new Dictionary<string, Color>();
         public Material() { }
         public Material(Material source) { name = source.name; colors = new Dictionary<string, Color>(source.colors); }
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
         // an unset colour reads white, the shader default
         public Color GetColor(string propertyName) { return colors.TryGetValue(propertyName, out Color c) ? c : Color.white; }
@@ -18,9 +17,7 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         Material _material;
-        public Material sharedMaterial { get { return _material; } set { _material = value; } }
         // the renderer's own copy, made on first use as Unity does
         public Material material
         {
@@ -30,9 +27,6 @@ namespace UnityEngine
                     _material = new Material(_material ?? new Material { name = "Default-Material" }) { name = (_material?.name ?? "Default-Material") + " (Instance)", owner = this };
                 return _material;
             }
-            set { _material = value; }
         }
     }
-
-    public class MeshRenderer : Renderer { }
 }

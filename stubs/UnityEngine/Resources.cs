@@ -11,7 +11,6 @@ namespace UnityEngine;
 public class TextAsset : Object
 {
     byte[] data;
-    public TextAsset(string text = "") => data = Encoding.UTF8.GetBytes(text);
     internal TextAsset(byte[] bytes) => data = bytes;
     public string text => Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
     public byte[] bytes => data;

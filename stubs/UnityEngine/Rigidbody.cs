@@ -3,8 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-
     public class Rigidbody : Component
     {
         public float mass = 1f, drag, angularDrag = 0.05f;
@@ -17,21 +15,12 @@ namespace UnityEngine
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
-        // velocity change over one fixed step
-        Vector3 Delta(Vector3 f, ForceMode mode)
-        {
-            switch (mode)
-            {
-                case ForceMode.Force: return f * (Time.fixedDeltaTime / mass);
-                case ForceMode.Acceleration: return f * Time.fixedDeltaTime;
-                case ForceMode.Impulse: return f / mass;
-                default: return f;
-            }
-        }
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { if (!isKinematic) _velocity += Delta(force, mode); }
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(rotation * force, mode); }
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { if (!isKinematic) _angularVelocity += Delta(torque, mode); }
-        public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { AddTorque(rotation * torque, mode); }
+        // velocity change of a force over one fixed step
+        Vector3 Delta(Vector3 f) { return f * (Time.fixedDeltaTime / mass); }
+        public void AddForce(Vector3 force) { if (!isKinematic) _velocity += Delta(force); }
+        public void AddRelativeForce(Vector3 force) { AddForce(rotation * force); }
+        public void AddTorque(Vector3 torque) { if (!isKinematic) _angularVelocity += Delta(torque); }
+        public void AddRelativeTorque(Vector3 torque) { AddTorque(rotation * torque); }
 
         // the physics step: every body on an active object moves and turns, its transform follows
         internal static void StepAll(float dt)

@@ -1,14 +1,13 @@
-// Stand-in for UnityEngine.SceneManagement (scenes are built by the host through onBuildScene / sceneLoaded)
+// Stand-in for UnityEngine.SceneManagement (scenes are built by the host through onBuildScene)
 using System;
 
 namespace UnityEngine.SceneManagement;
 
-public enum LoadSceneMode { Single, Additive }
+public enum LoadSceneMode { Single }
 
 public struct Scene
 {
     public string name { get; internal set; }
-    public bool IsValid() => name != null;
 }
 
 public static class SceneManager
@@ -19,18 +18,14 @@ public static class SceneManager
 
     public static Scene GetActiveScene() => active;
 
-    // Destroys the scene's objects (not DontDestroyOnLoad ones) at once, then onBuildScene, then sceneLoaded
-    public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+    // Destroys the scene's objects (not DontDestroyOnLoad ones) at once, then onBuildScene and sceneLoaded
+    public static void LoadScene(string sceneName)
     {
-        var scene = new Scene { name = sceneName };
-        if (mode == LoadSceneMode.Single)
-        {
-            foreach (GameObject go in GameObject.all.ToArray())
-                if (!go.destroyed && go.transform.parent == null && !go.keep) Engine.DestroyNow(go);
-            active = scene;
-        }
+        foreach (GameObject go in GameObject.all.ToArray())
+            if (!go.destroyed && go.transform.parent == null && !go.keep) Engine.DestroyNow(go);
+        active = new Scene { name = sceneName };
         onBuildScene?.Invoke(sceneName);
-        sceneLoaded?.Invoke(scene, mode);
+        sceneLoaded?.Invoke(active, LoadSceneMode.Single);
     }
 
     internal static void Reset()

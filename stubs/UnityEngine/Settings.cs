@@ -1,10 +1,8 @@
-// Stand-in for UnityEngine.QualitySettings (two levels: Low without shadows, High with) and Social (never signed in)
+// Stand-in for UnityEngine.QualitySettings (two levels, Low and High) and Social (never signed in)
 using System;
 
 namespace UnityEngine
 {
-    public enum ShadowQuality { Disable, HardOnly, All }
-
     public static class QualitySettings
     {
         static int level = 1;
@@ -14,7 +12,6 @@ namespace UnityEngine
         public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { level = Mathf.Clamp(index, 0, 1); }
         public static void IncreaseLevel(bool applyExpensiveChanges = false) { SetQualityLevel(level + 1); }
         public static void DecreaseLevel(bool applyExpensiveChanges = false) { SetQualityLevel(level - 1); }
-        public static ShadowQuality shadows { get { return level == 0 ? ShadowQuality.Disable : ShadowQuality.All; } }
     }
 
     // the platform's sign-in service: no account here, so every call answers "not signed in"
@@ -22,7 +19,6 @@ namespace UnityEngine
     {
         public sealed class LocalUser
         {
-            public bool authenticated { get { return false; } }
             public void Authenticate(Action<bool> callback) { callback?.Invoke(false); }
         }
         public static readonly LocalUser localUser = new LocalUser();

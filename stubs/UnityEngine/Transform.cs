@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine.Transform (hierarchy; local and world position, rotation, scale)
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public class Transform : Component, IEnumerable
+public class Transform : Component
 {
     internal Transform _parent;
     internal List<Transform> children = new List<Transform>();
@@ -34,8 +33,6 @@ public class Transform : Component, IEnumerable
     public Transform root => _parent == null ? this : _parent.root;
     public int childCount => children.Count;
     public Transform GetChild(int index) => children[index];
-    public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-    public bool IsChildOf(Transform p) => this == p || (_parent != null && _parent.IsChildOf(p));
 
     // Path "a/b" below this transform, inactive children included
     public Transform Find(string path)
@@ -56,12 +53,8 @@ public class Transform : Component, IEnumerable
         get => _parent == null ? localRotation : _parent.rotation * localRotation;
         set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
     }
-    public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-    public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+    public Vector3 eulerAngles => rotation.eulerAngles;
     public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
-    public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-    public Vector3 right => rotation * Vector3.right;
-    public Vector3 up => rotation * Vector3.up;
 
     public Matrix4x4 localToWorldMatrix
     {
@@ -83,10 +76,5 @@ public class Transform : Component, IEnumerable
         Vector3 x = Quaternion.Inverse(localRotation) * ((_parent == null ? p : _parent.InverseTransformPoint(p)) - localPosition);
         return new Vector3(x.x / localScale.x, x.y / localScale.y, x.z / localScale.z);
     }
-    public Vector3 TransformDirection(Vector3 d) => rotation * d;
-    public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-    public void Translate(Vector3 t) => position += TransformDirection(t);
     public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
-    public void LookAt(Transform target) => LookAt(target.position);
-    public void LookAt(Vector3 worldPosition) { if (worldPosition != position) rotation = Quaternion.LookRotation(worldPosition - position); }
 }

@@ -16,10 +16,5 @@ namespace ELROREL.Core
 		{
 			Debug.LogWarning( message);
 		}
-
-		public static void LogError( object message)
-		{
-			Debug.LogError( message);
-		}
 	}
 }

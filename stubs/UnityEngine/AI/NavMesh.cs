@@ -1,12 +1,10 @@
 // Stand-in for UnityEngine.AI.NavMesh (a walkable box, unbounded by default; paths are straight lines)
 namespace UnityEngine.AI
 {
-    public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
+    public enum NavMeshPathStatus { PathComplete, PathInvalid }
 
     public struct NavMeshHit
     {
-        public Vector3 position { get; set; }
-        public float distance { get; set; }
         public bool hit { get; set; }
     }
 
@@ -34,12 +32,12 @@ namespace UnityEngine.AI
             return ok;
         }
 
-        // the nearest walkable point within maxDistance
+        // hit: the nearest walkable point is within maxDistance
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
             Vector3 p = walkableArea == null ? sourcePosition : walkableArea.Value.ClosestPoint(sourcePosition);
             float d = Vector3.Distance(p, sourcePosition);
-            hit = d <= maxDistance ? new NavMeshHit { position = p, distance = d, hit = true } : new NavMeshHit { distance = Mathf.Infinity };
+            hit = new NavMeshHit { hit = d <= maxDistance };
             return hit.hit;
         }
     }

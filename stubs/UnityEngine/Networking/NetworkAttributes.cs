@@ -1,4 +1,4 @@
-// Stand-in for UNET's attributes (SyncVar, Command, ClientRpc, TargetRpc): markers only; in one process the methods simply run.
+// Stand-in for UNET's attributes (SyncVar, Command, ClientRpc): markers only; in one process the methods simply run.
 using System;
 
 namespace UnityEngine.Networking
@@ -14,7 +14,4 @@ namespace UnityEngine.Networking
 
     [AttributeUsage(AttributeTargets.Method)]
     public class ClientRpcAttribute : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Method)]
-    public class TargetRpcAttribute : Attribute { }
 }

@@ -7,16 +7,13 @@ namespace UnityEngine.Networking
     public class NetworkBehaviour : MonoBehaviour
     {
         public bool isServer { get { return NetworkServer.active; } }
-        public bool isClient { get { return NetworkClient.active; } }
         public bool isLocalPlayer { get; internal set; }
-        public bool hasAuthority { get { return isLocalPlayer; } }
 
         public NetworkBehaviour()
         {
             SyncVarWatch.Add(this);
         }
 
-        public virtual void OnStartServer() { }
         public virtual void OnStartClient() { }
         public virtual void OnStartLocalPlayer() { }
 
@@ -26,10 +23,6 @@ namespace UnityEngine.Networking
             foreach (NetworkBehaviour b in go.GetComponentsInChildren<NetworkBehaviour>(true))
             {
                 b.isLocalPlayer = local;
-                if (NetworkServer.active)
-                {
-                    b.OnStartServer();
-                }
                 b.OnStartClient();
                 if (local)
                 {
@@ -115,6 +108,5 @@ namespace UnityEngine.Networking
     public class NetworkIdentity : MonoBehaviour
     {
         public bool localPlayerAuthority;
-        public bool serverOnly;
     }
 }

@@ -9,8 +9,6 @@ namespace UnityEngine.Networking
         private static int nextAddress;
 
         public string broadcastData = "HELLO";
-        public int broadcastPort = 47777;
-        public int broadcastInterval = 1000;
 
         public bool running { get; private set; }
         public bool isServer { get; private set; }
@@ -87,10 +85,10 @@ namespace UnityEngine.Networking
                 {
                     continue;
                 }
-                server._nextSend = Time.time + server.broadcastInterval / 1000f;
+                server._nextSend = Time.time + 1f;
                 foreach (NetworkDiscovery c in all.ToArray())
                 {
-                    if (c != null && c.running && c.isClient && c.broadcastPort == server.broadcastPort)
+                    if (c != null && c.running && c.isClient)
                     {
                         c.OnReceivedBroadcast(server._address, server.broadcastData);
                     }

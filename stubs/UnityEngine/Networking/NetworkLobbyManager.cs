@@ -1,4 +1,4 @@
-// Stand-in for UNET's NetworkLobbyManager (one process: the local connection's lobby player, the ready check, the change to the play scene with a game player per lobby player).
+// Stand-in for UNET's NetworkLobbyManager (one process: the local connection's lobby player, the change to the play scene with a game player per lobby player).
 using System.Collections.Generic;
 
 namespace UnityEngine.Networking
@@ -14,7 +14,6 @@ namespace UnityEngine.Networking
         public NetworkLobbyPlayer[] lobbySlots = new NetworkLobbyPlayer[0];
 
         private readonly List<GameObject> _gamePlayers = new List<GameObject>();
-        private bool _inPlayScene;
 
         // The local connection joins: its lobby player (kept through scene loads) takes the first free slot.
         internal override void OnLocalConnect()
@@ -25,17 +24,12 @@ namespace UnityEngine.Networking
             {
                 lobbySlots = new NetworkLobbyPlayer[maxPlayers];
             }
-            if (serverActive)
-            {
-                OnLobbyStartHost();
-            }
             var slot = System.Array.IndexOf(lobbySlots, null);
             var player = Instantiate(lobbyPlayerPrefab);
             DontDestroyOnLoad(player.gameObject);
             player.slot = (byte)slot;
             lobbySlots[slot] = player;
             NetworkBehaviour.SpawnObject(player.gameObject, true);
-            OnLobbyClientEnter();
         }
 
         // The local connection leaves: its lobby and game players are destroyed.
@@ -51,53 +45,13 @@ namespace UnityEngine.Networking
             System.Array.Clear(lobbySlots, 0, lobbySlots.Length);
             _gamePlayers.ForEach(g => Destroy(g));
             _gamePlayers.Clear();
-            if (!_inPlayScene)
-            {
-                OnLobbyClientExit();
-            }
-            _inPlayScene = false;
-            if (serverActive)
-            {
-                OnLobbyStopHost();
-            }
-            OnLobbyStopClient();
         }
 
-        // On the host: every lobby player ready (and at least minPlayers) starts the match.
-        public void CheckReadyToBegin()
-        {
-            var players = slotted();
-            if (serverActive && !_inPlayScene && players.Count >= System.Math.Max(1, minPlayers) && players.TrueForAll(p => p.readyToBegin))
-            {
-                OnLobbyServerPlayersReady();
-            }
-        }
-
-        private List<NetworkLobbyPlayer> slotted()
-        {
-            return new List<NetworkLobbyPlayer>(System.Array.FindAll(lobbySlots, p => p != null));
-        }
-
+        // The change to the play scene (the only scene change asked for): each lobby player gets a game player, which the hook may fill from the lobby player.
         public override void ServerChangeScene(string sceneName)
         {
-            var players = slotted();
-            _inPlayScene = sceneName == playScene;
-            if (!_inPlayScene)
-            {
-                // Back to the lobby: the players are not ready any more.
-                base.ServerChangeScene(sceneName);
-                foreach (NetworkLobbyPlayer p in players)
-                {
-                    p.readyToBegin = false;
-                    p.OnClientEnterLobby();
-                }
-                OnLobbyClientEnter();
-                return;
-            }
-            players.ForEach(p => p.OnClientExitLobby());
-            OnLobbyClientExit();
+            var players = System.Array.FindAll(lobbySlots, p => p != null);
             base.ServerChangeScene(sceneName);
-            // In the play scene each lobby player gets a game player, which the hook may fill from the lobby player.
             foreach (NetworkLobbyPlayer p in players)
             {
                 var game = Instantiate(gamePlayerPrefab, Vector3.zero, Quaternion.identity);
@@ -112,11 +66,5 @@ namespace UnityEngine.Networking
         }
 
         public virtual bool OnLobbyServerSceneLoadedForPlayer(GameObject lobbyPlayer, GameObject gamePlayer) { return true; }
-        public virtual void OnLobbyServerPlayersReady() { ServerChangeScene(playScene); }
-        public virtual void OnLobbyStartHost() { }
-        public virtual void OnLobbyStopHost() { }
-        public virtual void OnLobbyStopClient() { }
-        public virtual void OnLobbyClientEnter() { }
-        public virtual void OnLobbyClientExit() { }
     }
 }

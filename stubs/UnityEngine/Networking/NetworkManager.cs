@@ -9,10 +9,6 @@ namespace UnityEngine.Networking
         public static NetworkManager singleton;
 
         public string networkAddress = "localhost";
-        public int networkPort = 7777;
-        public bool dontDestroyOnLoad = true;
-        public List<GameObject> spawnPrefabs = new List<GameObject>();
-        public NetworkClient client;
 
         internal bool serverActive;
         internal bool clientActive;
@@ -37,43 +33,32 @@ namespace UnityEngine.Networking
         private void makeSingleton()
         {
             singleton = this;
-            if (dontDestroyOnLoad)
-            {
-                DontDestroyOnLoad(gameObject);
-            }
+            DontDestroyOnLoad(gameObject);
         }
 
-        public virtual NetworkClient StartHost()
+        public virtual void StartHost()
         {
             if (isNetworkActive)
             {
-                return client;
+                return;
             }
             serverActive = true;
-            OnStartHost();
-            return StartClient();
+            StartClient();
         }
 
-        public virtual NetworkClient StartClient()
+        public virtual void StartClient()
         {
             if (clientActive)
             {
-                return client;
+                return;
             }
             makeSingleton();
-            client = new NetworkClient();
             clientActive = true;
-            foreach (GameObject p in spawnPrefabs)
-            {
-                ClientScene.RegisterPrefab(p);
-            }
             OnLocalConnect();
-            return client;
         }
 
         public virtual void StopHost()
         {
-            OnStopHost();
             StopClient();
             serverActive = false;
         }
@@ -84,7 +69,6 @@ namespace UnityEngine.Networking
             {
                 OnLocalDisconnect();
                 clientActive = false;
-                client = null;
             }
         }
 
@@ -97,25 +81,11 @@ namespace UnityEngine.Networking
         // For the lobby manager: the local connection joined / left.
         internal virtual void OnLocalConnect() { }
         internal virtual void OnLocalDisconnect() { }
-
-        public virtual void OnStartHost() { }
-        public virtual void OnStopHost() { }
     }
 
     public static class NetworkServer
     {
         public static bool active { get { return NetworkManager.singleton != null && NetworkManager.singleton.serverActive; } }
-
-        // Spawns the object on "every client" (here this process): its start callbacks run.
-        public static void Spawn(GameObject obj)
-        {
-            NetworkBehaviour.SpawnObject(obj, false);
-        }
-
-        public static void Destroy(GameObject obj)
-        {
-            Object.Destroy(obj);
-        }
     }
 
     public class NetworkClient

@@ -1,5 +1,5 @@
 // Stand-in for Unity IAP's ProductCatalog and IAPConfigurationHelper (catalog = TextAsset Resources/IAPProductCatalog, JSON below).
-// {"products":[{"id":"...","type":"Consumable|NonConsumable","title":"...","price":"0.99 USD","description":"..."}]}; type defaults to Consumable.
+// {"products":[{"id":"...","type":"Consumable|NonConsumable","title":"...","price":"0.99 USD"}]}; type defaults to Consumable.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -11,7 +11,6 @@ namespace UnityEngine.Purchasing
         public string id;
         public ProductType type;
         public string title;
-        public string description;
         public string price;
     }
 
@@ -39,7 +38,6 @@ namespace UnityEngine.Purchasing
                         id = p.GetProperty("id").GetString(),
                         type = (ProductType)Enum.Parse(typeof(ProductType), text(p, "type") ?? "Consumable"),
                         title = text(p, "title"),
-                        description = text(p, "description"),
                         price = text(p, "price")
                     });
                 }

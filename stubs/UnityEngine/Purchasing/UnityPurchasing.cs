@@ -18,11 +18,11 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum FakeStoreUIMode { Default, StandardUser, DeveloperUser }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+    public enum ProductType { Consumable, NonConsumable }
+    public enum FakeStoreUIMode { Default }
+    public enum PurchaseProcessingResult { Complete }
+    public enum InitializationFailureReason { NoProductsAvailable }
+    public enum PurchaseFailureReason { ProductUnavailable, PaymentDeclined }
 
     public interface IStoreListener
     {
@@ -36,7 +36,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(string productId);
-        void InitiatePurchase(Product product);
     }
 
     public interface IExtensionProvider
@@ -68,12 +67,6 @@ namespace UnityEngine.Purchasing
         {
             return new ConfigurationBuilder();
         }
-
-        public ConfigurationBuilder AddProduct(string id, ProductType type)
-        {
-            items[id] = new ProductCatalogItem { id = id, type = type, title = id };
-            return this;
-        }
     }
 
     public class ProductDefinition
@@ -85,7 +78,6 @@ namespace UnityEngine.Purchasing
     public class ProductMetadata
     {
         public string localizedTitle;
-        public string localizedDescription;
         public string localizedPriceString;
     }
 
@@ -93,8 +85,6 @@ namespace UnityEngine.Purchasing
     {
         public ProductDefinition definition { get; }
         public ProductMetadata metadata { get; }
-        public bool availableToPurchase { get { return true; } }
-        public bool hasReceipt { get; internal set; }
 
         internal Product(ProductCatalogItem item)
         {
@@ -102,7 +92,6 @@ namespace UnityEngine.Purchasing
             metadata = new ProductMetadata
             {
                 localizedTitle = item.title ?? item.id,
-                localizedDescription = item.description ?? "",
                 localizedPriceString = item.price ?? ""
             };
         }
@@ -162,19 +151,10 @@ namespace UnityEngine.Purchasing
                 _listener.OnPurchaseFailed(null, PurchaseFailureReason.ProductUnavailable);
                 return;
             }
-            InitiatePurchase(product);
-        }
-
-        public void InitiatePurchase(Product product)
-        {
             if (!FakeBilling.paid)
             {
                 _listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
                 return;
-            }
-            if (product.definition.type != ProductType.Consumable)
-            {
-                product.hasReceipt = true;
             }
             _listener.ProcessPurchase(new PurchaseEventArgs(product));
         }

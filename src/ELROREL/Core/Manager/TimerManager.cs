@@ -13,11 +13,9 @@ namespace ELROREL.Core.Manager
 		/// <summary>
 		/// 注册: callback every interval seconds, loop times (-1 = forever)
 		/// </summary>
-		public Timer Regist( Action<Timer> callback, float interval, int loop = 1)
+		public void Regist( Action<Timer> callback, float interval, int loop = 1)
 		{
-			Timer timer = new Timer( callback, interval, loop);
-			_timers.Add( timer);
-			return timer;
+			_timers.Add( new Timer( callback, interval, loop));
 		}
 
 		public void Update( float deltaTime)
