@@ -22,7 +22,7 @@ public static class Program
         for (string line; (line = Console.ReadLine()) != null; )
         {
             string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0 || words[0].StartsWith("#"))
+            if (words.Length == 0)
             {
                 continue;
             }
@@ -35,10 +35,6 @@ public static class Program
             if (!Commands.Run(words))
             {
                 Console.WriteLine("unknown command: " + line.Trim());
-            }
-            if (Application.quitRequested)
-            {
-                return;
             }
         }
         if (!anyCommand)

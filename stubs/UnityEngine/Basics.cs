@@ -33,7 +33,6 @@ public static class Application
 {
     public static SystemLanguage systemLanguage = SystemLanguage.English;
     public static RuntimePlatform platform = RuntimePlatform.Android;
-    public static bool quitRequested; // not Unity API: set by Quit() for the host loop
     static string dataPath;
     public static string persistentDataPath
     {
@@ -45,7 +44,6 @@ public static class Application
         }
         set => dataPath = value;
     }
-    public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
 }
 
 public class YieldInstruction { }

@@ -48,7 +48,6 @@ public static class EngineLoop
         SceneManagement.SceneManager.Reset();
         Application.systemLanguage = SystemLanguage.English;
         Application.platform = RuntimePlatform.Android;
-        Application.quitRequested = false;
         Time.Reset();
         Debug.lines.Clear();
         GUI.lines.Clear();

@@ -12,24 +12,18 @@ public static class JsonUtility
         if (obj == null) return "";
         using var ms = new MemoryStream();
         using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
-            Serial.Write(w, obj.GetType(), obj, true);
+            Serial.Write(w, obj.GetType(), obj);
         return System.Text.Encoding.UTF8.GetString(ms.ToArray());
     }
 
-    public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-    public static object FromJson(string json, Type type)
-    {
-        if (string.IsNullOrEmpty(json)) return null;
-        object o = Serial.New(type);
-        FromJsonOverwrite(json, o);
-        return o;
-    }
-
     // Throws on broken JSON (JsonException) or on JSON that is not an object (ArgumentException)
-    public static void FromJsonOverwrite(string json, object objectToOverwrite)
+    public static T FromJson<T>(string json)
     {
+        if (string.IsNullOrEmpty(json)) return default(T);
         using JsonDocument doc = JsonDocument.Parse(json);
         if (doc.RootElement.ValueKind != JsonValueKind.Object) throw new ArgumentException("JSON must represent an object type.");
-        Serial.Fill(objectToOverwrite, doc.RootElement, null, null);
+        object o = Serial.New(typeof(T));
+        Serial.Fill(o, doc.RootElement, null, null);
+        return (T)o;
     }
 }

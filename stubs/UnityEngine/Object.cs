@@ -15,7 +15,6 @@ public class Object
     public static bool operator !=(Object a, Object b) => !(a == b);
     public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
     public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
-    public int GetInstanceID() => RuntimeHelpers.GetHashCode(this);
     public override string ToString() => name + " (" + GetType().FullName + ")";
 
     public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null, null);

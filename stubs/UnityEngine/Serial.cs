@@ -114,19 +114,12 @@ internal static class Serial
         }
     }
 
-    internal static void Write(Utf8JsonWriter w, Type t, object v, bool top = false)
+    internal static void Write(Utf8JsonWriter w, Type t, object v)
     {
         if (t == typeof(string)) w.WriteStringValue((string)v ?? "");
         else if (t == typeof(bool)) w.WriteBooleanValue((bool)v);
         else if (t == typeof(float)) w.WriteNumberValue((float)v);
-        else if (t == typeof(double)) w.WriteNumberValue((double)v);
         else if (t.IsEnum || t.IsPrimitive) w.WriteNumberValue(Convert.ToDecimal(v));
-        else if (typeof(Object).IsAssignableFrom(t) && !top)
-        {
-            w.WriteStartObject();
-            w.WriteNumber("instanceID", v is Object o && o != null ? o.GetInstanceID() : 0);
-            w.WriteEndObject();
-        }
         else if (ListOf(t) is Type el)
         {
             w.WriteStartArray();

@@ -37,14 +37,6 @@ namespace Game.Tests
             return Object.FindObjectOfType<T>();
         }
 
-        static void Swipe(float dx)
-        {
-            GameObject view = Shown<ScrollView3D>().myGameObject;
-            UICamera.Notify(view, "OnDragStart", null);
-            UICamera.Notify(view, "OnDrag", new Vector2(dx, 0));
-            UICamera.Notify(view, "OnDragEnd", null);
-        }
-
         [Theory]
         [InlineData("but_SelectCar", "UISelectCar(Clone)")]
         [InlineData("but_Sets", "UISettings(Clone)")]

@@ -18,14 +18,6 @@ namespace Game.Tests
             return GameObject.Find(name).GetComponent<UILabel>().text;
         }
 
-        static void Swipe(float dx)
-        {
-            GameObject go = GameObject.Find("ScrollView3D(Clone)");
-            UICamera.Notify(go, "OnDragStart", null);
-            UICamera.Notify(go, "OnDrag", new Vector2(dx, 0));
-            UICamera.Notify(go, "OnDragEnd", null);
-        }
-
         static void Menu()
         {
             TNManager.playerName = "Guest";

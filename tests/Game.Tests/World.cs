@@ -46,6 +46,15 @@ namespace Game.Tests
             Commands.Tap(name);
         }
 
+        /// <summary>A finger drawn across the car list (NGUI drag messages).</summary>
+        protected static void Swipe(float dx)
+        {
+            GameObject view = GameObject.Find("ScrollView3D(Clone)");
+            UICamera.Notify(view, "OnDragStart", null);
+            UICamera.Notify(view, "OnDrag", new Vector2(dx, 0));
+            UICamera.Notify(view, "OnDragEnd", null);
+        }
+
         protected static bool Logged(string text)
         {
             return Debug.lines.Exists(l => l.Contains(text));

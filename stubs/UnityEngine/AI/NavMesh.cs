@@ -5,7 +5,6 @@ namespace UnityEngine.AI
 
     public struct NavMeshHit
     {
-        public bool hit { get; set; }
     }
 
     public sealed class NavMeshPath
@@ -36,9 +35,8 @@ namespace UnityEngine.AI
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
             Vector3 p = walkableArea == null ? sourcePosition : walkableArea.Value.ClosestPoint(sourcePosition);
-            float d = Vector3.Distance(p, sourcePosition);
-            hit = new NavMeshHit { hit = d <= maxDistance };
-            return hit.hit;
+            hit = new NavMeshHit();
+            return Vector3.Distance(p, sourcePosition) <= maxDistance;
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UNET's NetworkBehaviour and NetworkIdentity (single process: this process is the host or a client; SyncVar hooks run each frame).
+// Stand-in for UNET's NetworkBehaviour (single process: this process is the host or a client; SyncVar hooks run each frame).
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -103,10 +103,5 @@ namespace UnityEngine.Networking
                 }
             }
         }
-    }
-
-    public class NetworkIdentity : MonoBehaviour
-    {
-        public bool localPlayerAuthority;
     }
 }

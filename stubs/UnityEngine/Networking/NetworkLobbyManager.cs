@@ -6,10 +6,8 @@ namespace UnityEngine.Networking
     public class NetworkLobbyManager : NetworkManager
     {
         public int maxPlayers = 4;
-        public int minPlayers = 1;
         public NetworkLobbyPlayer lobbyPlayerPrefab;
         public GameObject gamePlayerPrefab;
-        public string lobbyScene = "";
         public string playScene = "";
         public NetworkLobbyPlayer[] lobbySlots = new NetworkLobbyPlayer[0];
 

@@ -109,8 +109,6 @@ namespace Assets.Game.Scripts.LANGame.LANPlayer
             lastCollisionPlayer = null;
             controller.myRigidbody.velocity = Vector3.zero;
             controller.myRigidbody.angularVelocity = Vector3.zero;
-            controller.myRigidbody.position = position;
-            controller.myRigidbody.rotation = rotation;
             controller.myTransform.position = position;
             controller.myTransform.rotation = rotation;
             controller.myGameObject.SetActive(true);
