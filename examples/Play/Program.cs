@@ -3,7 +3,9 @@
 //   tap NAME            NGUI press, release and click on the first active object of that name
 //   wait SECONDS        runs frames for that long
 //   contact NAME OTHER  the physics engine's report that the two met
-//   screen              prints the active labels' texts and the lines drawn with GUI
+//   drag NAME DX DY     a finger put on NAME at DX, DY from its centre and held there
+//   release NAME        that finger lifted
+//   screen              prints the active labels' texts, the lines drawn with GUI and the cars
 //   quit
 // With no input it runs a few seconds of frames and exits.
 using System;
@@ -59,6 +61,12 @@ public static class Commands
             case "contact" when words.Length == 3:
                 Contact(words[1], words[2]);
                 return true;
+            case "drag" when words.Length == 4:
+                Drag(words[1], float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture));
+                return true;
+            case "release" when words.Length == 2:
+                Release(words[1]);
+                return true;
             case "screen":
                 foreach (string text in Screen())
                 {
@@ -88,6 +96,34 @@ public static class Commands
             UICamera.Notify(go, "OnPress", true);
             UICamera.Notify(go, "OnPress", false);
             UICamera.Notify(go, "OnClick", null);
+            EngineLoop.Frame(1 / 30f);
+        }
+    }
+
+    /// <summary>
+    /// A finger put on NAME and moved DX, DY from its centre (the touch point), then held:
+    /// NGUI's press, drag start and drag, then one frame.
+    /// </summary>
+    public static void Drag(string name, float dx, float dy)
+    {
+        GameObject go = find(name);
+        if (go != null)
+        {
+            UICamera.Notify(go, "OnPress", true);
+            UICamera.Notify(go, "OnDragStart", null);
+            UICamera.Notify(go, "OnDrag", new Vector2(dx, dy));
+            EngineLoop.Frame(1 / 30f);
+        }
+    }
+
+    /// <summary>The held finger lifted from NAME: drag end and release, then one frame.</summary>
+    public static void Release(string name)
+    {
+        GameObject go = find(name);
+        if (go != null)
+        {
+            UICamera.Notify(go, "OnDragEnd", null);
+            UICamera.Notify(go, "OnPress", false);
             EngineLoop.Frame(1 / 30f);
         }
     }
@@ -125,7 +161,7 @@ public static class Commands
         return body != null ? body.velocity : Vector3.zero;
     }
 
-    /// <summary>The texts of the active labels, then the lines drawn with GUI this frame.</summary>
+    /// <summary>The texts of the active labels, the lines drawn with GUI this frame, then each car's position and heading.</summary>
     public static System.Collections.Generic.List<string> Screen()
     {
         var texts = new System.Collections.Generic.List<string>();
@@ -137,6 +173,10 @@ public static class Commands
             }
         }
         texts.AddRange(GUI.lines);
+        foreach (Assets.Game.Scripts.Player.Controller car in UnityEngine.Object.FindObjectsOfType<Assets.Game.Scripts.Player.Controller>())
+        {
+            texts.Add(car.name + " at " + car.myTransform.position + " heading " + Math.Round(car.myTransform.eulerAngles.y));
+        }
         return texts;
     }
 }

@@ -80,6 +80,40 @@ namespace Game.Tests
             Assert.Equal("1", Shown<UIResult>().lab_Score.text);
         }
 
+        // The stick held at DX, DY for a second from the spawn point, at rest and facing ahead: where the car went.
+        static (float heading, Vector3 position) Drive(float dx, float dy)
+        {
+            Rigidbody car = BaseGameMode.Instance.person.controller.myRigidbody;
+            car.position = BaseGameMode.Instance.spawnPoint.position;
+            car.rotation = Quaternion.identity;
+            car.velocity = car.angularVelocity = Vector3.zero;
+            Commands.Drag("Joystick", dx, dy);
+            EngineLoop.Run(1f);
+            Commands.Release("Joystick");
+            return ((car.rotation.eulerAngles.y + 180f) % 360f - 180f, car.position);
+        }
+
+        [Fact]
+        public void JoystickDrivesTheCarByTheControlModeAndTheBuffReversesTheTurn()
+        {
+            BaseGameMode mode = PlayRound(GameModeType.EndlessMode);
+            // mode 0: the stick's way, seen from the camera, is where the car goes
+            var (heading, position) = Drive(100, 0);
+            Assert.InRange(heading, 30f, 95f);
+            Assert.True(position.x > 1f && position.z > -4f);
+            // mode 1: x turns, y pushes forward or back
+            Data.controlMode = 1;
+            (heading, position) = Drive(0, -100);
+            Assert.Equal(0f, heading, 1);
+            Assert.True(position.z < -5f);
+            Assert.InRange(Drive(100, 0).heading, 30f, 180f);
+            Commands.Contact("Car(Clone)", "Item");
+            Assert.Equal(Assets.Game.Scripts.Buff.BuffType.Reverse, mode.person.GetBuffType());
+            Assert.InRange(Drive(100, 0).heading, -180f, -30f);
+            Data.controlMode = 0;
+            Assert.InRange(Drive(100, 0).heading, -180f, -30f);
+        }
+
         [Theory]
         [InlineData(0, 15)]
         [InlineData(5, 480)]

@@ -46,13 +46,11 @@ namespace Game.Tests
             Commands.Tap(name);
         }
 
-        /// <summary>A finger drawn across the car list (NGUI drag messages).</summary>
+        /// <summary>A finger drawn across the car list, as the example's drag and release.</summary>
         protected static void Swipe(float dx)
         {
-            GameObject view = GameObject.Find("ScrollView3D(Clone)");
-            UICamera.Notify(view, "OnDragStart", null);
-            UICamera.Notify(view, "OnDrag", new Vector2(dx, 0));
-            UICamera.Notify(view, "OnDragEnd", null);
+            Commands.Drag("ScrollView3D(Clone)", dx, 0);
+            Commands.Release("ScrollView3D(Clone)");
         }
 
         protected static bool Logged(string text)

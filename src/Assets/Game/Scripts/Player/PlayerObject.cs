@@ -1,8 +1,11 @@
+using System;
 using UnityEngine;
 using UnityEngine.AI;
 using System.Collections.Generic;
 using ELROREL.Core;
+using ELROREL.UI;
 using Assets.Game.Scripts.Buff;
+using Assets.Game.Scripts.Data;
 using Assets.Game.Scripts.GameMode;
 using Assets.Game.Scripts.Item;
 using Assets.Game.Scripts.Map;
@@ -31,6 +34,14 @@ namespace Assets.Game.Scripts.Player
         public float maxVelocity = 6;
         // 判断着地的射线长度
         public float groundDistance = 0.6f;
+
+        /// <summary>
+        /// 摇杆的方向与强度：握住时由游戏界面每帧设置，松开时归零
+        /// </summary>
+        [HideInInspector]
+        public Vector3 joystickDirection;
+        [HideInInspector]
+        public float joystickIntensity;
 
         private BuffBase _buff;
         private bool _isReverse;
@@ -178,6 +189,62 @@ namespace Assets.Game.Scripts.Player
             UIGame uiGame = gbb.GetUIManager.OpenUI<UIGame>("UIGame");
             UIBubble bubble = Instantiate(Resources.Load<GameObject>("UI/UIBubble")).GetComponent<UIBubble>();
             bubble.SetExpression(uiGame, this, type);
+        }
+
+        /// <summary>
+        /// 按摇杆驾驶，用电脑同样的力，只在地面上。操控模式0：摇杆方向（随主相机朝向）是车要去的方向，
+        /// 车转向它并按强度前进；模式1：摇杆x转向，y前进或后退。反转buff中转向相反
+        /// </summary>
+        public void Drive()
+        {
+            if (joystickIntensity <= 0 || !isOnTheGround)
+            {
+                return;
+            }
+            Rigidbody body = controller.myRigidbody;
+            float intensity = Mathf.Clamp01(joystickIntensity);
+            float turn = joystickDirection.x * intensity;
+            float push = joystickDirection.y * intensity;
+            if (GameLocalDataHelper.Instance.data.controlMode == 0)
+            {
+                float heading = BaseGameMode.MainCamera.transform.eulerAngles.y + Mathf.Atan2(joystickDirection.x, joystickDirection.y) * Mathf.Rad2Deg;
+                float difference = ((heading - body.rotation.eulerAngles.y) % 360f + 540f) % 360f - 180f;
+                turn = Mathf.Abs(difference) < 5f ? 0f : difference > 0 ? 1f : -1f;
+                push = intensity;
+            }
+            float torque = currentSteeringForce * turn;
+            if (torque > 0 ? body.angularVelocity.y < maxSteeringVelocity : body.angularVelocity.y > -maxSteeringVelocity)
+            {
+                body.AddRelativeTorque(Vector3.up * torque);
+            }
+            if (body.velocity.sqrMagnitude < currentMaxSQRVelocity)
+            {
+                body.AddRelativeForce(Vector3.forward * currentForwardForce * push);
+            }
+        }
+
+        /// <summary>
+        /// 把摇杆接到getDriver给出的车上：握住时每帧交给它方向与强度，松开时归零
+        /// </summary>
+        public static void JoinJoystick(MyJoystick joystick, Func<PlayerObject> getDriver)
+        {
+            joystick.onControlJoystick = (direction, intensity) => setJoystick(getDriver(), direction, intensity);
+            joystick.onControlState = state =>
+                                      {
+                                          if (!state)
+                                          {
+                                              setJoystick(getDriver(), Vector3.zero, 0f);
+                                          }
+                                      };
+        }
+
+        private static void setJoystick(PlayerObject player, Vector3 direction, float intensity)
+        {
+            if (player != null)
+            {
+                player.joystickDirection = direction;
+                player.joystickIntensity = intensity;
+            }
         }
 
         public bool IsCanCollision()

@@ -1,12 +1,15 @@
 using Assets.Game.Scripts.LANGame;
 using Assets.Game.Scripts.LANGame.LANPlayer;
+using Assets.Game.Scripts.Player;
 using UnityEngine;
 using ELROREL.Core;
+using ELROREL.UI;
 
 namespace Assets.Game.Scripts.UI
 {
     /// <summary>
-    /// LAN match screen: the time left and a marker per player, kept inside the edge points.
+    /// LAN match screen: the time left, a marker per player, kept inside the edge points, and the
+    /// joystick that drives the local player's car.
     /// </summary>
     [AddComponentMenu("Game/UI/UILANGame")]
     public class UILANGame : UIBase
@@ -19,10 +22,16 @@ namespace Assets.Game.Scripts.UI
         public Transform right;
         public Transform up;
         public Transform bottom;
+        public MyJoystick joystick;
 
         public override void Init()
         {
             _Instance = this;
+            PlayerObject.JoinJoystick(joystick, () =>
+                                                {
+                                                    var player = LANGameManager.players.Find(p => p.isLocalPlayer);
+                                                    return player == null ? null : player.playerObject;
+                                                });
         }
 
         public override void Reset()

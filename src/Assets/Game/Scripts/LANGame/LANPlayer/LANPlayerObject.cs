@@ -22,11 +22,22 @@ namespace Assets.Game.Scripts.LANGame.LANPlayer
         [SyncVar] public bool active = true;
 
         [HideInInspector] public Controller controller;
+        // Drives the car by the joystick, as in a round.
+        [HideInInspector] public PlayerObject playerObject;
         [HideInInspector] public LANPlayerObject lastCollisionPlayer;
 
         private void Awake()
         {
             controller = GetComponent<Controller>();
+            playerObject = GetComponent<PlayerObject>();
+        }
+
+        private void FixedUpdate()
+        {
+            if (!LANGameManager.IsPause())
+            {
+                playerObject.Drive();
+            }
         }
 
         private void Start()

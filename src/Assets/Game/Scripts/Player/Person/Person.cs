@@ -13,6 +13,15 @@ namespace Assets.Game.Scripts.Player.Person
         // 每次被撞增加的愤怒值
         public int angryValuePerCollision = 10;
 
+        // 回合中按摇杆驾驶
+        public override void FixedTick(float deltaTime)
+        {
+            if (BaseGameMode.Instance.isPlaying)
+            {
+                Drive();
+            }
+        }
+
         public override void OnScream()
         {
             base.OnScream();
