@@ -5,6 +5,7 @@
 //   contact NAME OTHER  the physics engine's report that the two met
 //   drag NAME DX DY     a finger put on NAME at DX, DY from its centre and held there
 //   release NAME        that finger lifted
+//   type NAME TEXT      TEXT (the rest of the line, empty allowed) into the UIInput NAME, then return
 //   screen              prints the active labels' texts, the lines drawn with GUI and the cars
 //   quit
 // With no input it runs a few seconds of frames and exits.
@@ -67,6 +68,9 @@ public static class Commands
             case "release" when words.Length == 2:
                 Release(words[1]);
                 return true;
+            case "type" when words.Length >= 2:
+                Type(words[1], string.Join(" ", words, 2, words.Length - 2));
+                return true;
             case "screen":
                 foreach (string text in Screen())
                 {
@@ -124,6 +128,19 @@ public static class Commands
         {
             UICamera.Notify(go, "OnDragEnd", null);
             UICamera.Notify(go, "OnPress", false);
+            EngineLoop.Frame(1 / 30f);
+        }
+    }
+
+    /// <summary>TEXT typed into the UIInput NAME, then the keyboard's return, then one frame.</summary>
+    public static void Type(string name, string text)
+    {
+        GameObject go = find(name);
+        if (go != null)
+        {
+            UIInput input = go.GetComponent<UIInput>();
+            input.value = text;
+            input.Submit();
             EngineLoop.Frame(1 / 30f);
         }
     }

@@ -1,8 +1,11 @@
 // The scenes' part of the Unity player: scenes are not written as assets, so each scene the game
 // loads is built here from the project's own components and prefabs.
+using Assets.Game.Scripts;
+using Assets.Game.Scripts.Debug;
 using Assets.Game.Scripts.GameMode;
 using Assets.Game.Scripts.LANGame;
 using Assets.Game.Scripts.LANGame.LANMap;
+using Assets.Game.Scripts.Map;
 using Assets.Game.Scripts.Moudel;
 using Assets.Game.Scripts.TNetGame.Room;
 using UnityEngine;
@@ -35,6 +38,11 @@ public static class Scenes
             case "tnet-lobby":
                 Object.Instantiate(Resources.Load<GameObject>("Prefabs/LANNetwork"));
                 new GameObject("LobbyMoudel").AddComponent<LobbyMoudel>();
+                // kept through scene loads, so the lobby loaded again finds it there
+                if (Object.FindObjectOfType<NetworkMonitor>() == null)
+                {
+                    new GameObject("NetworkMonitor").AddComponent<NetworkMonitor>();
+                }
                 break;
             case TNetRoomManager.ROOM_SCENE:
                 new GameObject("TNetRoomManager").AddComponent<TNetRoomManager>();
@@ -66,7 +74,7 @@ public static class Scenes
     }
 
     // A camera, the ground with the boundary around it, the game mode with its spawn point,
-    // a computer car and an item.
+    // a computer car, an item, a breakable vase and a bumper that sparks when hit.
     static void buildMap()
     {
         NavMesh.walkableArea = new Bounds(Vector3.zero, new Vector3(30, 4, 30));
@@ -80,6 +88,13 @@ public static class Scenes
         mode.AddComponent<BaseGameMode>().spawnPoint = spawn;
         Object.Instantiate(Resources.Load<GameObject>("Prefabs/Computer"), new Vector3(6, 0.5f, 6), Quaternion.identity).name = "Computer";
         Object.Instantiate(Resources.Load<GameObject>("Prefabs/Item_Reverse"), new Vector3(-6, 0.5f, 6), Quaternion.identity).name = "Item";
+        Scenery vase = box("Vase", new Vector3(6, 0.5f, -6), Vector3.one, false).AddComponent<Scenery>();
+        vase.brokenForce = 10;
+        vase.blockColor = Color.red;
+        vase.blockSize = 0.3f;
+        vase.blockCount = 12;
+        vase.effectDropCollision = GlobalRes.Instance.Effect_BrushPlayer;
+        box("Bumper", new Vector3(-6, 0.5f, -6), Vector3.one, false).AddComponent<TriggerCollision>().effectCollison = GlobalRes.Instance.Effect_Broken;
     }
 
     // The LAN match: a camera, the ground, the boundary, the map's spawn points and the manager.

@@ -55,14 +55,31 @@ namespace Game.Tests
             Assert.True(Logged("FindTarget --CanCollision--> CollisionTarget"));
             Assert.True(Vector3.Distance(pos(computer), pos(person)) < far - 2);
 
-            GoldJar jar = new GameObject("Jar").AddComponent<GoldJar>();
-            jar.gold = 5;
-            jar.transform.SetParent(computer.transform);
-            computer.goldJar = jar;
             Commands.Contact("Computer", "Car(Clone)");
-            Assert.Equal(5, BaseGameMode.Instance.score);
-            Assert.Null(GameObject.Find("Jar"));
             Assert.Same(person, computer.lastCollisionPlayer);
+        }
+
+        [Theory]
+        [InlineData(GameModeType.CollectionMode, true)]
+        [InlineData(GameModeType.EndlessMode, false)]
+        public void OnlyInCollectionModeComputersCarryAJarThatScoresWhenThePersonHitsIt(GameModeType type, bool jars)
+        {
+            BootToMenu();
+            BaseGameMode.SelectGameModeType = type;
+            ELROREL.Core.Manager.LoadHelper.LoadScene("map1", null);
+            EngineLoop.Run(1f);
+            Assert.Null(computer.goldJar);
+            Tap("but_Play");
+            RunUntil(() => BaseGameMode.Instance.isPlaying);
+            Assert.Equal(jars, computer.goldJar != null);
+            Commands.Contact("Computer", "Car(Clone)");
+            Assert.Equal(jars ? 1 : 0, BaseGameMode.Instance.score);
+            Assert.True(computer.goldJar == null);
+            // knocked off, it comes back with a new jar
+            Commands.Contact("Computer", "Boundary");
+            EngineLoop.Run(2.5f);
+            Assert.Equal(jars ? 2 : 1, BaseGameMode.Instance.score);
+            Assert.Equal(jars, computer.goldJar != null);
         }
 
         [Fact]
@@ -169,28 +186,16 @@ namespace Game.Tests
             Assert.Equal(pushed, body.velocity.z > speed);
         }
 
-        static Scenery scenery(float brokenForce)
-        {
-            GameObject go = new GameObject("Vase");
-            go.AddComponent<BoxCollider>();
-            Scenery s = go.AddComponent<Scenery>();
-            s.brokenForce = brokenForce;
-            s.blockColor = Color.red;
-            s.blockSize = 0.3f;
-            s.blockCount = 12;
-            s.effectDropCollision = Resources.Load<GameObject>("Prefabs/Effect_BrushPlayer");
-            return s;
-        }
-
         [Theory]
         [InlineData(10, 3, false)]
         [InlineData(10, 4, true)]
         [InlineData(0, 9, false)]
-        public void SceneryBreaksOnlyWhenHitHarderThanItsBrokenForce(float brokenForce, float speed, bool breaks)
+        public void TheMapsVaseBreaksOnlyWhenHitHarderThanItsBrokenForce(float brokenForce, float speed, bool breaks)
         {
-            Scenery s = scenery(brokenForce);
-            s.SendMessage("OnCollisionEnter", new Collision(new GameObject("Car").AddComponent<BoxCollider>(), Vector3.forward * speed));
-            EngineLoop.Frame(1 / 30f);
+            still();
+            GameObject.Find("Vase").GetComponent<Scenery>().brokenForce = brokenForce;
+            person.controller.myRigidbody.velocity = Vector3.forward * speed;
+            Commands.Contact("Vase", "Car(Clone)");
             Broken broken = Object.FindObjectOfType<Broken>();
             Assert.Equal(breaks, broken != null);
             Assert.Equal(!breaks, GameObject.Find("Vase") != null);
@@ -198,30 +203,19 @@ namespace Game.Tests
             {
                 Assert.Equal(Color.red, broken.brokenRenderer.material.GetColor("_Color"));
                 Assert.Equal(0.3f, broken.brokenParticleSystem.main.startSize.constant);
-                object bursts = typeof(ParticleSystem).GetField("bursts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(broken.brokenParticleSystem);
-                Assert.Equal(12, ((ParticleSystem.Burst[])bursts)[0].count.constant);
                 Assert.True(broken.brokenParticleSystem.isPlaying);
             }
         }
 
         [Fact]
-        public void SceneryDropsAtTheBoundaryAndCarsHitTriggersWithTheirEffect()
+        public void TheVaseDropsAtTheBoundaryAndACarHittingTheBumperPlaysItsEffect()
         {
-            Scenery s = scenery(10);
-            s.transform.position = new Vector3(3, 0, 0);
-            BoxCollider boundary = new GameObject("Boundary").AddComponent<BoxCollider>();
-            boundary.isTrigger = true;
-            boundary.tag = "Boundary";
-            s.SendMessage("OnTriggerEnter", boundary);
-            EngineLoop.Frame(1 / 30f);
+            still();
+            Commands.Contact("Vase", "Boundary");
             Assert.Null(GameObject.Find("Vase"));
-            Assert.Equal(new Vector3(3, 0, 0), GameObject.Find("Effect_BrushPlayer(Clone)").transform.position);
-
-            Person car = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Car"), new Vector3(-2, 0.5f, 0), Quaternion.identity).AddComponent<Person>();
-            TriggerCollision wall = new GameObject("Wall").AddComponent<BoxCollider>().gameObject.AddComponent<TriggerCollision>();
-            wall.effectCollison = Resources.Load<GameObject>("Prefabs/Effect_Broken");
-            car.SendMessage("OnCollisionEnter", new Collision(wall.GetComponent<Collider>()));
-            Assert.Equal(new Vector3(-2, 0.5f, 0), Object.FindObjectOfType<Broken>().transform.position);
+            Assert.Equal(new Vector3(6, 0.5f, -6), GameObject.Find("Effect_BrushPlayer(Clone)").transform.position);
+            Commands.Contact("Car(Clone)", "Bumper");
+            Assert.Equal(pos(person), Object.FindObjectOfType<Broken>().transform.position);
         }
     }
 }

@@ -233,8 +233,6 @@ namespace Game.Tests
         public void NetworkMonitorShowsTheHostsState()
         {
             Host();
-            new GameObject("Monitor").AddComponent<Assets.Game.Scripts.Debug.NetworkMonitor>();
-            EngineLoop.Frame(1 / 30f);
             Assert.Equal(new[] { "RegisterPrefab 2", "Server active = True", "Client active = True" }, GUI.lines);
         }
     }

@@ -166,6 +166,7 @@ namespace Game.Tests
             Assert.Equal("BEST 0", result.lab_BestScore.text);
             // the occupy mode's record is its time, and the field was not taken
             Assert.Equal(type != GameModeType.OccupyMode, result.pan_NewBestScore.activeSelf);
+            Assert.Equal(result.pan_NewBestScore.activeSelf, result.lab_NewBestScore_Title.gameObject.activeInHierarchy);
         }
 
         [Theory]
@@ -220,6 +221,7 @@ namespace Game.Tests
             Tap("but_SelectCar");
             EngineLoop.Run(1f);
             Tap("but_CarBox");
+            Assert.False(Shown<UICarBox>().lab_CarName.gameObject.activeInHierarchy);
             Tap("but_Buy");
             EngineLoop.Run(1.5f);
             int id = Data.ownedCarIDs[1];

@@ -100,10 +100,12 @@ namespace Game.Tests
             Application.platform = platform;
             BootToMenu();
             Assert.True(Logged("[SocialHelper " + handler + "]: Authenticate result = False"));
-            SocialHelper.Instance.ReportScore(10, "board");
-            Assert.True(Logged("[SocialHelper " + handler + "]: ReportScore result = False"));
             Tap("but_RankingList");
             Assert.True(Logged("[Social]: not signed in, no leaderboard"));
+            Tap("but_Play");
+            EngineLoop.Run(2f);
+            Commands.Contact("Car(Clone)", "Boundary");  // the round's end reports its score
+            Assert.True(Logged("[SocialHelper " + handler + "]: ReportScore result = False"));
         }
     }
 }

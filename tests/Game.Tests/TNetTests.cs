@@ -65,17 +65,29 @@ namespace Game.Tests
         [InlineData("", "NICKNAME CAN NOT BE EMPTY")]
         [InlineData("bitchy", "BAD WORD")]
         [InlineData("Racer", null)]
-        public void NicknameIsCheckedBeforeItIsSaved(string nickname, string alert)
+        public void NicknameFromTheLANScreenIsCheckedBeforeItIsSavedAndShownInTheLobby(string nickname, string alert)
         {
-            UITNetSelectCar choice = Choice();
-            choice.input_Nickname.value = nickname;
-            choice.input_Nickname.Submit();
+            Menu();
+            Data.nickname = "Old";
+            Assets.Game.Scripts.Moudel.LobbyMoudel.IsNeedRunUILogic = true;
+            Tap("but_Multiplayer");
+            EngineLoop.Run(3f);
+            Tap("but_SelectCar");
+            UITNetSelectCar choice = Object.FindObjectOfType<UITNetSelectCar>();
+            Commands.Type("input_Nickname", nickname);
             GameLocalDataHelper.Instance.Read();
             string kept = alert == null ? nickname : "Old";
-            Assert.Equal(kept, Data.nickname);
             Assert.Equal(kept, choice.input_Nickname.value);
             Assert.Equal(alert == null ? nickname : "Guest", TNManager.playerName);
             Assert.Equal(alert, GameObject.Find("MyAlert(Clone)") == null ? null : Text("label"));
+            if (alert == null)
+            {
+                Assert.Equal(nickname, Data.nickname);
+                Tap("but_Close");
+                Tap("but_Host");
+                EngineLoop.Run(1.5f);
+                Assert.Equal(nickname, Assets.Game.Scripts.UI.UILANLobby.GetUILANLobbyPlayer(0).lab_Nickname.text);
+            }
         }
 
         [Theory]

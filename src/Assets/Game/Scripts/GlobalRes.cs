@@ -24,6 +24,8 @@ namespace Assets.Game.Scripts
         }
 
         public GameObject Buff_Reverse;
+        // 收集模式中电脑携带的金瓶
+        public GameObject Item_GoldJar;
         public GameObject Effect_Broken;
         public GameObject Effect_BrushPlayer;
 
@@ -33,6 +35,8 @@ namespace Assets.Game.Scripts
 
         public string ProductID_Golds_500;
         public string ProductID_Golds_1000;
+        // 回合得分上报的排行榜
+        public string LeaderBoardID;
 
         public CarModel[] CarModels;
         public MapModel[] MapModels;

@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using ELROREL.Core;
 using ELROREL.Core.Manager;
 using Assets.Game.Scripts.Data;
+using Assets.Game.Scripts.Item;
 using Assets.Game.Scripts.Model;
 using Assets.Game.Scripts.Player;
+using Assets.Game.Scripts.Player.Computer;
 using Assets.Game.Scripts.Player.Person;
 using Assets.Game.Scripts.GameLogicSystem;
 using Assets.Game.Scripts.UI;
@@ -129,6 +131,7 @@ namespace Assets.Game.Scripts.GameMode
                                  -1);
             AngrySystem.Instance.Reset();
             UIAngrySystem.CreateUIAngrySystem();
+            players.ForEach(giveGoldJar);
         }
 
         /// <summary>
@@ -144,6 +147,7 @@ namespace Assets.Game.Scripts.GameMode
             isPlaying = false;
             AngrySystem.Instance.Reset();
             UIAngrySystem.DestroyUIAngrySystem();
+            SocialHelper.Instance.ReportScore(score, GlobalRes.Instance.LeaderBoardID);
             gbb.GetUIManager.OpenUI("UIResult").GetComponent<UIResult>().Reset();
         }
 
@@ -196,11 +200,28 @@ namespace Assets.Game.Scripts.GameMode
                                                {
                                                    player.myGameObject.SetActive(true);
                                                    player.Reset();
+                                                   giveGoldJar(player);
                                                    Instantiate(GlobalRes.Instance.Effect_BrushPlayer, player.myTransform.position, Quaternion.identity);
                                                    gbb.GetSoundManager.PlayEF(GlobalRes.Instance.Sound_BrushPlayer, 1.0f, 1.0f);
                                                }
                                            },
                                            _Instance.resurrectionDelay);
+        }
+
+        /// <summary>
+        /// 收集模式中电脑带着一个新的金瓶
+        /// </summary>
+        private static void giveGoldJar(PlayerObject player)
+        {
+            Computer computer = player as Computer;
+            if (computer != null && SelectGameModeType == GameModeType.CollectionMode)
+            {
+                if (computer.goldJar != null)
+                {
+                    Destroy(computer.goldJar.myGameObject);
+                }
+                computer.goldJar = Instantiate(GlobalRes.Instance.Item_GoldJar, computer.myTransform).GetComponent<GoldJar>();
+            }
         }
 
         /// <summary>

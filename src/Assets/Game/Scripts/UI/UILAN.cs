@@ -3,6 +3,7 @@ using Assets.Game.Scripts.Data;
 using Assets.Game.Scripts.GameMode;
 using Assets.Game.Scripts.LANGame;
 using Assets.Game.Scripts.Moudel;
+using Assets.Game.Scripts.UI.TNetGame;
 using UnityEngine;
 using ELROREL.Core;
 
@@ -10,7 +11,7 @@ namespace Assets.Game.Scripts.UI
 {
     /// <summary>
     /// LAN entry: host (broadcast and start the host) or join (listen, list the hosts heard, tap
-    /// one to join it).
+    /// one to join it); the nickname and car are chosen first in the car choice.
     /// </summary>
     [AddComponentMenu("Game/UI/UILAN")]
     public class UILAN : UIBase
@@ -19,6 +20,7 @@ namespace Assets.Game.Scripts.UI
         public GameObject pan_Hosts;
         public GameObject but_Host;
         public GameObject but_Join;
+        public GameObject but_SelectCar;
         public GameObject but_Back;
         public GameObject[] but_Hosts;
         public UILabel[] lab_Hosts;
@@ -35,6 +37,7 @@ namespace Assets.Game.Scripts.UI
         {
             UIEventListener.Get(this.but_Host).onPress += this.onHostButtonPressHandler;
             UIEventListener.Get(this.but_Join).onPress += this.onJoinButtonPressHandler;
+            UIEventListener.Get(this.but_SelectCar).onPress += this.onSelectCarButtonPressHandler;
             UIEventListener.Get(this.but_Back).onPress += this.onBackButtonPressHandler;
             for (int i = 0; i < this.but_Hosts.Length; i++)
             {
@@ -53,6 +56,7 @@ namespace Assets.Game.Scripts.UI
         {
             UIEventListener.Get(this.but_Host).onPress -= this.onHostButtonPressHandler;
             UIEventListener.Get(this.but_Join).onPress -= this.onJoinButtonPressHandler;
+            UIEventListener.Get(this.but_SelectCar).onPress -= this.onSelectCarButtonPressHandler;
             UIEventListener.Get(this.but_Back).onPress -= this.onBackButtonPressHandler;
             for (int i = 0; i < this.but_Hosts.Length; i++)
             {
@@ -104,6 +108,14 @@ namespace Assets.Game.Scripts.UI
             this.pan_Hosts.SetActive(true);
             this.Update();
             this.discovery.StartListen(null, null, this.onErrorHandler);
+        }
+
+        private void onSelectCarButtonPressHandler(GameObject go, bool state)
+        {
+            if (!state)
+            {
+                gbb.GetUIManager.OpenUI<UITNetSelectCar>("TNetGame/UITNetSelectCar").Reset();
+            }
         }
 
         private void onHostItemPressHandler(GameObject go, bool state)
