@@ -6,12 +6,18 @@
 //   drag NAME DX DY     a finger put on NAME at DX, DY from its centre and held there
 //   release NAME        that finger lifted
 //   type NAME TEXT      TEXT (the rest of the line, empty allowed) into the UIInput NAME, then return
+//   peer NAME           another device on the LAN, its player named NAME: it joins this host's lobby, else it hosts
 //   screen              prints the active labels' texts, the lines drawn with GUI and the cars
 //   quit
 // With no input it runs a few seconds of frames and exits.
 using System;
 using System.Globalization;
+using Assets.Game.Scripts;
+using Assets.Game.Scripts.LANGame;
+using Assets.Game.Scripts.LANGame.LANPlayer;
+using Assets.Game.Scripts.Model;
 using UnityEngine;
+using UnityEngine.Networking;
 
 public static class Program
 {
@@ -68,6 +74,9 @@ public static class Commands
             case "release" when words.Length == 2:
                 Release(words[1]);
                 return true;
+            case "peer" when words.Length == 2:
+                Peer(words[1]);
+                return true;
             case "type" when words.Length >= 2:
                 Type(words[1], string.Join(" ", words, 2, words.Length - 2));
                 return true;
@@ -81,9 +90,15 @@ public static class Commands
         return false;
     }
 
+    // The first active object of that name, else the LAN car whose player has that nickname.
     static GameObject find(string name)
     {
         GameObject go = GameObject.Find(name);
+        LANPlayerObject car = LANGameManager.players.Find(p => p.nickname == name && p.gameObject.activeInHierarchy);
+        if (go == null && car != null)
+        {
+            go = car.gameObject;
+        }
         if (go == null)
         {
             Console.WriteLine("no active object named " + name);
@@ -130,6 +145,39 @@ public static class Commands
             UICamera.Notify(go, "OnPress", false);
             EngineLoop.Frame(1 / 30f);
         }
+    }
+
+    /// <summary>
+    /// Another device on the LAN whose player is named NAME, then one frame. While this device hosts,
+    /// it joins the lobby: a lobby player for its connection sends its nickname and car, as its own
+    /// device would. Else it hosts: its discovery broadcasts NAME, which is returned.
+    /// </summary>
+    public static NetworkDiscovery Peer(string name)
+    {
+        NetworkDiscovery discovery = null;
+        if (NetworkServer.active)
+        {
+            LANLobbyPlayer player = (LANLobbyPlayer)LANNetwork.Instance.ConnectRemotePlayer();
+            if (player == null)
+            {
+                Console.WriteLine("the lobby takes no more players");
+                return null;
+            }
+            player.Cmd_SetNickname(name);
+            CarModel[] cars = GlobalRes.Instance.CarModels;
+            player.Cmd_SetCar(cars[UnityEngine.Random.Range(0, cars.Length)].id);
+        }
+        else
+        {
+            GameObject device = new GameObject("Peer " + name);
+            UnityEngine.Object.DontDestroyOnLoad(device);
+            discovery = device.AddComponent<NetworkDiscovery>();
+            discovery.broadcastData = name;
+            discovery.Initialize();
+            discovery.StartAsServer();
+        }
+        EngineLoop.Frame(1 / 30f);
+        return discovery;
     }
 
     /// <summary>TEXT typed into the UIInput NAME, then the keyboard's return, then one frame.</summary>

@@ -29,41 +29,36 @@ namespace Game.Tests
             EngineLoop.Run(1.5f);
         }
 
-        // Another device's discovery, as the LANNetwork prefab holds it.
-        static LANDiscovery Other()
+        // Another device listening for hosts, with the discovery the LANNetwork prefab holds.
+        static LANDiscovery Listener()
         {
             GameObject go = new GameObject("Other");
             go.SetActive(false);
             LANDiscovery d = go.AddComponent<LANDiscovery>();
             d.hook = go.AddComponent<DiscoveryHook>();
             go.SetActive(true);
+            d.StartListen(null, null, null);
             return d;
         }
 
-        // The host starts the match; extra cars stand for the other players' game players.
-        static LANPlayerObject[] Match(int extra = 0)
+        // The host starts the match with the other devices' players that joined its lobby.
+        static LANPlayerObject[] Match(params string[] peers)
         {
             Host();
+            foreach (string peer in peers)
+            {
+                Commands.Peer(peer);
+            }
             Tap("but_Start");
-            for (int i = 0; i < extra; i++)
-            {
-                Object.Instantiate(Resources.Load<GameObject>("Prefabs/LANCar"));
-            }
             EngineLoop.Frame(1 / 30f);
-            LANPlayerObject[] p = LANGameManager.players.ToArray();
-            for (int i = 0; i < p.Length; i++)
-            {
-                p[i].gameObject.name = "Car" + i;
-            }
-            return p;
+            return LANGameManager.players.ToArray();
         }
 
         [Fact]
         public void HostsBroadcastIsHeardByAListener()
         {
             Host();
-            LANDiscovery other = Other();
-            other.StartListen(null, null, null);
+            LANDiscovery other = Listener();
             EngineLoop.Run(2.5f);
             Assert.Equal(Data.nickname, Assert.Single(other.receivedDatas).data);
             Assert.True(NetworkServer.active);
@@ -74,18 +69,18 @@ namespace Game.Tests
         [InlineData(false)]
         public void HeardHostLastsFourSecondsAfterItsLastBroadcastWhileListening(bool listening)
         {
-            LANDiscovery host = Other(), d = Other();
-            host.hook.broadcastData = "A";
-            host.StartBroadcast(null, null, null);
-            d.StartListen(null, null, null);
+            Lobby();
+            Tap("but_Join");
+            NetworkDiscovery host = Commands.Peer("A");
             EngineLoop.Run(2.5f);
-            host.hook.broadcastData = "B";
+            host.broadcastData = "B";
             EngineLoop.Run(1f);
-            host.Stop();
+            host.StopBroadcast();
             if (!listening)
             {
-                d.Stop();
+                Tap("but_Back");
             }
+            LANDiscovery d = LANNetwork.Instance.discovery;
             EngineLoop.Run(3f);
             Assert.Equal("B", Assert.Single(d.receivedDatas).data);
             EngineLoop.Run(3f);
@@ -96,9 +91,7 @@ namespace Game.Tests
         public void JoinListsTheHeardHostsAndTappingOneJoinsIt()
         {
             Lobby();
-            LANDiscovery host = Other();
-            host.hook.broadcastData = "Alice";
-            host.StartBroadcast(null, null, null);
+            Commands.Peer("Alice");
             Tap("but_Join");
             EngineLoop.Run(2.5f);
             Assert.Equal("Alice", GameObject.Find("but_Host0").GetComponentInChildren<UILabel>().text);
@@ -111,24 +104,26 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LobbySlotShowsTheLocalPlayerAndStartLoadsTheMatch()
+        public void LobbySlotsShowThePlayersAndStartLoadsTheMatch()
         {
             Host();
-            UILANLobbyPlayer slot = UILANLobby.GetUILANLobbyPlayer(0), free = UILANLobby.GetUILANLobbyPlayer(1);
+            Commands.Peer("Bob");
+            UILANLobbyPlayer slot = UILANLobby.GetUILANLobbyPlayer(0), peer = UILANLobby.GetUILANLobbyPlayer(1), free = UILANLobby.GetUILANLobbyPlayer(2);
             Assert.Equal(Data.nickname, slot.lab_Nickname.text);
             Assert.True(slot.arrow.activeSelf);
             Assert.Same(slot.point, slot.car.myTransform.parent);
+            Assert.Equal("Bob", peer.lab_Nickname.text);
+            Assert.False(peer.arrow.activeSelf);
+            Assert.Same(peer.point, peer.car.myTransform.parent);
             Assert.Equal("...", free.lab_Nickname.text);
-            Assert.False(free.arrow.activeSelf);
             Assert.Null(free.car);
             LANLobbyPlayer lobbyPlayer = Object.FindObjectOfType<LANLobbyPlayer>();
             Tap("but_Start");
             Assert.Null(Object.FindObjectOfType<UILANLobby>());
             Assert.Equal("lan-map1", SceneManager.GetActiveScene().name);
-            LANPlayerObject player = Assert.Single(LANGameManager.players);
-            Assert.Equal(Data.nickname, player.nickname);
-            Assert.Equal(lobbyPlayer.selectCarID, player.carID);
-            Assert.True(player.isLocalPlayer);
+            Assert.Equal(new[] { Data.nickname, "Bob" }, LANGameManager.players.ConvertAll(p => p.nickname));
+            Assert.Equal(lobbyPlayer.selectCarID, LANGameManager.players[0].carID);
+            Assert.Equal(new[] { true, false }, LANGameManager.players.ConvertAll(p => p.isLocalPlayer));
         }
 
         [Fact]
@@ -149,12 +144,12 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData("Car1", "Car2", true, 1)]
-        [InlineData("Car2", "Car1", true, 1)]
-        [InlineData("Car1", "Car2", false, 0)]
+        [InlineData("B", "C", true, 1)]
+        [InlineData("C", "B", true, 1)]
+        [InlineData("B", "C", false, 0)]
         public void FallenCarsPointGoesToItsLastActiveHitter(string first, string second, bool hitterActive, int points)
         {
-            LANPlayerObject[] p = Match(2);
+            LANPlayerObject[] p = Match("B", "C");
             Commands.Contact(first, second);
             Assert.Same(p[2], p[1].lastCollisionPlayer);
             Assert.Same(p[1], p[2].lastCollisionPlayer);
@@ -162,7 +157,7 @@ namespace Game.Tests
             {
                 p[2].Dispose();
             }
-            Commands.Contact("Car1", "Boundary");
+            Commands.Contact("B", "Boundary");
             Assert.False(p[1].active);
             Assert.Equal(points, p[2].score);
         }
@@ -170,15 +165,17 @@ namespace Game.Tests
         [Fact]
         public void FallenCarComesBackOnlyOnAFreePoint()
         {
-            // Five cars on four points: the fifth shares the first point.
-            LANPlayerObject[] p = Match(4);
-            Commands.Contact("Car4", "Boundary");
+            // A map of two points, both taken while C is off the field.
+            LANPlayerObject[] p = Match("B", "C");
+            Transform[] points = LANMapManager.Instance.brushPlayerPoints;
+            LANMapManager.Instance.brushPlayerPoints = new[] { points[0], points[1] };
+            Commands.Contact("C", "Boundary");
             EngineLoop.Run(2.5f);
-            Assert.False(p[4].active);
-            p[2].Dispose();
+            Assert.False(p[2].active);
+            p[1].Dispose();
             EngineLoop.Run(1f);
-            Assert.True(p[4].active);
-            Assert.Equal(LANMapManager.Instance.brushPlayerPoints[2].position + Vector3.up * 6, p[4].controller.myTransform.position);
+            Assert.True(p[2].active);
+            Assert.Equal(points[1].position + Vector3.up * 6, p[2].controller.myTransform.position);
         }
 
         [Theory]
@@ -208,10 +205,8 @@ namespace Game.Tests
         [Fact]
         public void TimeOverRanksThePlayersAndExitGoesBackToTheLobby()
         {
-            LANPlayerObject[] p = Match(2);
-            p[1].nickname = "B";
+            LANPlayerObject[] p = Match("B", "C");
             p[1].score = 3;
-            p[2].nickname = "C";
             p[2].score = 1;
             EngineLoop.Run(179f);
             Assert.Null(Object.FindObjectOfType<UILANResult>());

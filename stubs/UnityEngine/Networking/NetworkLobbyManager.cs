@@ -1,4 +1,4 @@
-// Stand-in for UNET's NetworkLobbyManager (one process: the local connection's lobby player, the change to the play scene with a game player per lobby player).
+// Stand-in for UNET's NetworkLobbyManager (one process: the local connection's lobby player, other devices' lobby players, the change to the play scene with a game player per lobby player).
 using System.Collections.Generic;
 
 namespace UnityEngine.Networking
@@ -22,12 +22,29 @@ namespace UnityEngine.Networking
             {
                 lobbySlots = new NetworkLobbyPlayer[maxPlayers];
             }
+            addLobbyPlayer(true);
+        }
+
+        // Not UNET API: another device's client joins this host while the lobby is open; its lobby player, not local,
+        // takes the first free slot. Null when the lobby is full or the match has begun.
+        public NetworkLobbyPlayer ConnectRemotePlayer()
+        {
+            if (!NetworkServer.active || _gamePlayers.Count > 0 || System.Array.IndexOf(lobbySlots, null) < 0)
+            {
+                return null;
+            }
+            return addLobbyPlayer(false);
+        }
+
+        private NetworkLobbyPlayer addLobbyPlayer(bool local)
+        {
             var slot = System.Array.IndexOf(lobbySlots, null);
             var player = Instantiate(lobbyPlayerPrefab);
             DontDestroyOnLoad(player.gameObject);
             player.slot = (byte)slot;
             lobbySlots[slot] = player;
-            NetworkBehaviour.SpawnObject(player.gameObject, true);
+            NetworkBehaviour.SpawnObject(player.gameObject, local);
+            return player;
         }
 
         // The local connection leaves: its lobby and game players are destroyed.
