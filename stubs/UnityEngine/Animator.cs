@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Animator and Animation (they remember what was played; an Animator's end events fire after their delay)
+// Stand-in for UnityEngine.Animator and Animation (the clips are art; an Animator's end events fire after their delay)
 using System;
 using System.Collections.Generic;
 
@@ -15,16 +15,14 @@ namespace UnityEngine
         }
         public List<EndEvent> endEvents = new List<EndEvent>();
         [NonSerialized] List<KeyValuePair<string, float>> pending = new List<KeyValuePair<string, float>>();
-        [NonSerialized] public List<string> played = new List<string>(); // not Unity API
 
         // entering a state replaces the clip that was playing, so its end event is dropped
-        void Enter(string state)
+        public void Play(string stateName)
         {
             pending.Clear();
             foreach (EndEvent e in endEvents)
-                if (e.state == state) pending.Add(new KeyValuePair<string, float>(e.message, e.delay));
+                if (e.state == stateName) pending.Add(new KeyValuePair<string, float>(e.message, e.delay));
         }
-        public void Play(string stateName) { played.Add(stateName); Enter(stateName); }
 
         void Update()
         {
@@ -42,7 +40,6 @@ namespace UnityEngine
     // legacy clips: the clip is art
     public class Animation : Behaviour
     {
-        [NonSerialized] public List<string> played = new List<string>(); // not Unity API
-        public void CrossFade(string animation) { played.Add(animation); }
+        public void CrossFade(string animation) { }
     }
 }

@@ -24,7 +24,6 @@ public static class Resources
     static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
 
     public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-    public static Object Load(string path) => Load(path, typeof(Object));
     public static Object Load(string path, Type type)
     {
         bool any = type == typeof(Object), go = type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);

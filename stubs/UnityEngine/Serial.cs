@@ -76,7 +76,7 @@ internal static class Serial
         if (t.IsPrimitive) return t != typeof(double) && e.TryGetInt64(out long n) ? Convert.ChangeType(n, t) : Convert.ChangeType(e.GetDouble(), t);
         if (e.ValueKind == JsonValueKind.Array && ListOf(t) == null)
         {
-            // Vector2/3/4, Quaternion (3 numbers: Euler degrees), Color as arrays of numbers
+            // Vector2/3, Quaternion (3 numbers: Euler degrees), Color as arrays of numbers
             var f = new List<float>();
             foreach (JsonElement x in e.EnumerateArray()) f.Add(x.GetSingle());
             while (f.Count < 4) f.Add(f.Count == 3 && t == typeof(Color) ? 1f : 0f);
@@ -84,7 +84,6 @@ internal static class Serial
             if (t == typeof(Vector3)) return new Vector3(f[0], f[1], f[2]);
             if (t == typeof(Color)) return new Color(f[0], f[1], f[2], f[3]);
             if (t == typeof(Quaternion)) return e.GetArrayLength() > 3 ? new Quaternion(f[0], f[1], f[2], f[3]) : Quaternion.Euler(f[0], f[1], f[2]);
-            return new Vector4(f[0], f[1], f[2], f[3]);
         }
         if (ListOf(t) is Type el)
         {

@@ -56,15 +56,7 @@ public class Transform : Component
     public Vector3 eulerAngles => rotation.eulerAngles;
     public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
 
-    public Matrix4x4 localToWorldMatrix
-    {
-        get
-        {
-            Matrix4x4 m = Matrix4x4.TRS(localPosition, localRotation, localScale);
-            return _parent == null ? m : _parent.localToWorldMatrix * m;
-        }
-    }
-    public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
+    public Matrix4x4 worldToLocalMatrix => new Matrix4x4 { worldToLocal = this };
 
     public Vector3 TransformPoint(Vector3 p)
     {

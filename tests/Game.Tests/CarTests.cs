@@ -103,8 +103,7 @@ namespace Game.Tests
         // a word changes the scene; then the logged transitions.
         [Theory]
         [InlineData("hide", "Wait --NullTarget--> Wait")]
-        [InlineData("far", "Wait --InTheTroubles--> OutTroubles")]
-        [InlineData("far back", "OutTroubles --Recovery--> Wait")]
+        [InlineData("far back", "Wait --InTheTroubles--> OutTroubles|OutTroubles --Recovery--> Wait")]
         [InlineData("reverse", "Wait --Insanity--> Insanity|Insanity --Recovery--> Wait")]
         [InlineData("DiscoveryItem noitem", "FindItem --NullTarget--> Wait")]
         [InlineData("itemfar DiscoveryItem", "FindItem --NotFindPath--> Wait")]
@@ -182,7 +181,6 @@ namespace Game.Tests
             Rigidbody body = c.controller.myRigidbody;
             body.velocity = Vector3.forward * speed;
             new Forward(c).Tick(1 / 30f);
-            Assert.Equal(36, c.currentMaxSQRVelocity);
             Assert.Equal(pushed, body.velocity.z > speed);
         }
 

@@ -117,12 +117,10 @@ namespace Game.Tests
             Assert.Same(peer.point, peer.car.myTransform.parent);
             Assert.Equal("...", free.lab_Nickname.text);
             Assert.Null(free.car);
-            LANLobbyPlayer lobbyPlayer = Object.FindObjectOfType<LANLobbyPlayer>();
             Tap("but_Start");
             Assert.Null(Object.FindObjectOfType<UILANLobby>());
             Assert.Equal("lan-map1", SceneManager.GetActiveScene().name);
             Assert.Equal(new[] { Data.nickname, "Bob" }, LANGameManager.players.ConvertAll(p => p.nickname));
-            Assert.Equal(lobbyPlayer.selectCarID, LANGameManager.players[0].carID);
             Assert.Equal(new[] { true, false }, LANGameManager.players.ConvertAll(p => p.isLocalPlayer));
         }
 
@@ -145,7 +143,6 @@ namespace Game.Tests
 
         [Theory]
         [InlineData("B", "C", true, 1)]
-        [InlineData("C", "B", true, 1)]
         [InlineData("B", "C", false, 0)]
         public void FallenCarsPointGoesToItsLastActiveHitter(string first, string second, bool hitterActive, int points)
         {

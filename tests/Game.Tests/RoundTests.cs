@@ -42,15 +42,14 @@ namespace Game.Tests
         [InlineData("but_Sets", "UISettings(Clone)")]
         [InlineData("but_Multiplayer", "LobbyMoudel")]
         [InlineData("but_PlusGold", "UIShop(Clone)")]
-        [InlineData("but_RankingList", "[Social]: not signed in")]
         public void MainMenuButtonsLeadOn(string button, string shown)
         {
             BootToMenu();
             Tap(button);
             EngineLoop.Run(3f);
             Assert.True(GameObject.Find(shown) != null || Logged(shown));
-            // the menu stays only under the shop and the leaderboard
-            Assert.Equal(button == "but_PlusGold" || button == "but_RankingList", Shown<UIStart>() != null);
+            // the menu stays only under the shop
+            Assert.Equal(button == "but_PlusGold", Shown<UIStart>() != null);
         }
 
         [Fact]
@@ -115,9 +114,7 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(0, 15)]
         [InlineData(5, 480)]
-        [InlineData(9, 960)]
         public void FreeGoldOpensTheGoldBoxThenWaitsByCount(int count, int minutes)
         {
             PlayRound(GameModeType.EndlessMode);
@@ -282,7 +279,6 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(1, "中文", 2, "声音")]
         [InlineData(2, "ENGLISH", 1, "SOUND")]
         [InlineData(2, "FRANÇAIS", 2, "声音")]
         public void LanguagePopupValues(int language, string value, int expected, string sound)

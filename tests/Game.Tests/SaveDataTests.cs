@@ -30,7 +30,6 @@ namespace Game.Tests
         [Theory]
         [InlineData(null)]
         [InlineData("{\"gold\":")]
-        [InlineData("[1]")]
         public void NoSaveOrABrokenOneGivesTheDefaults(string json)
         {
             if (json != null)

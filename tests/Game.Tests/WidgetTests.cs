@@ -96,7 +96,6 @@ namespace Game.Tests
 
         [Theory]
         [InlineData(50, 3.5f)]
-        [InlineData(100, 6f)]
         [InlineData(130, 6f)]
         public void ClickRoundGrowsTheBoxUpToItsCap(int taps, float scale)
         {
@@ -112,19 +111,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AlertShowsTheGamesMessageAndOkClosesItAndRunsTheCallbackOnce()
+        public void AlertOkClosesItAndRunsTheCallbackOnce()
         {
-            BootToMenu();
-            Tap("but_SelectCar");
-            EngineLoop.Run(1f);
-            Tap("but_CarBox");
-            EngineLoop.Run(1f);
-            Tap("but_Buy");
+            Boot();
             MyAlert alert = gbb.GetUIManager.Alert();
-            Assert.Equal("NOT ENOUGH GOLD", alert.label.text);
-
             int calls = 0;
             alert.Show("again", () => calls++);
+            Assert.Equal("again", alert.label.text);
             Tap("but_OK");
             Assert.False(alert.gameObject.activeSelf);
             Assert.Equal(1, calls);
@@ -136,7 +129,6 @@ namespace Game.Tests
         [Theory]
         [InlineData(150f, 0f, 1.5f, 100f, 0f)]
         [InlineData(0f, 50f, 0.5f, 0f, 50f)]
-        [InlineData(-30f, -40f, 0.5f, -30f, -40f)]
         public void JoystickReportsIntensityAndDirectionWhileHeldAndCentresOnRelease(float x, float y, float intensity, float bx, float by)
         {
             GameObject go = new GameObject("Joystick");

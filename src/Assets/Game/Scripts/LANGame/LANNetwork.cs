@@ -40,11 +40,10 @@ namespace Assets.Game.Scripts.LANGame
 
         public override bool OnLobbyServerSceneLoadedForPlayer(GameObject lobbyPlayer, GameObject gamePlayer)
         {
-            // The game player takes the lobby player's nickname and car.
+            // The game player takes the lobby player's nickname.
             var lobby = lobbyPlayer.GetComponent<LANLobbyPlayer>();
             var player = gamePlayer.GetComponent<LANPlayerObject>();
             player.nickname = lobby.nickname;
-            player.carID = lobby.selectCarID;
             return true;
         }
     }

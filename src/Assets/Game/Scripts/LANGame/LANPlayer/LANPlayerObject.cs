@@ -17,7 +17,6 @@ namespace Assets.Game.Scripts.LANGame.LANPlayer
         private static List<PlayerToPlayerCollisionInfo> _CollisionInfos = new List<PlayerToPlayerCollisionInfo>();
 
         [SyncVar] public string nickname;
-        [SyncVar] public int carID;
         [SyncVar] public int score;
         [SyncVar] public bool active = true;
 
