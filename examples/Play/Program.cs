@@ -94,8 +94,8 @@ public static class Commands
     static GameObject find(string name)
     {
         GameObject go = GameObject.Find(name);
-        LANPlayerObject car = LANGameManager.players.Find(p => p.nickname == name && p.gameObject.activeInHierarchy);
-        if (go == null && car != null)
+        LANPlayerObject car = go == null ? LANGameManager.players.Find(p => p.nickname == name && p.gameObject.activeInHierarchy) : null;
+        if (car != null)
         {
             go = car.gameObject;
         }

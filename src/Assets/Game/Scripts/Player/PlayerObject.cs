@@ -203,14 +203,19 @@ namespace Assets.Game.Scripts.Player
             }
             Rigidbody body = controller.myRigidbody;
             float intensity = Mathf.Clamp01(joystickIntensity);
-            float turn = joystickDirection.x * intensity;
-            float push = joystickDirection.y * intensity;
+            float turn;
+            float push;
             if (GameLocalDataHelper.Instance.data.controlMode == 0)
             {
                 float heading = BaseGameMode.MainCamera.transform.eulerAngles.y + Mathf.Atan2(joystickDirection.x, joystickDirection.y) * Mathf.Rad2Deg;
                 float difference = ((heading - body.rotation.eulerAngles.y) % 360f + 540f) % 360f - 180f;
                 turn = Mathf.Abs(difference) < 5f ? 0f : difference > 0 ? 1f : -1f;
                 push = intensity;
+            }
+            else
+            {
+                turn = joystickDirection.x * intensity;
+                push = joystickDirection.y * intensity;
             }
             float torque = currentSteeringForce * turn;
             if (torque > 0 ? body.angularVelocity.y < maxSteeringVelocity : body.angularVelocity.y > -maxSteeringVelocity)
