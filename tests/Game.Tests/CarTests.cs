@@ -106,7 +106,7 @@ namespace Game.Tests
         [InlineData("far back", "Wait --InTheTroubles--> OutTroubles|OutTroubles --Recovery--> Wait")]
         [InlineData("reverse", "Wait --Insanity--> Insanity|Insanity --Recovery--> Wait")]
         [InlineData("DiscoveryItem noitem", "FindItem --NullTarget--> Wait")]
-        [InlineData("itemfar DiscoveryItem", "FindItem --NotFindPath--> Wait")]
+        [InlineData("DiscoveryItem FollowPathComplete itemfar DiscoveryItem", "FindItem --NotFindPath--> Wait")]
         [InlineData("DiscoveryTarget hide", "FindTarget --NullTarget--> Wait")]
         [InlineData("notime DiscoveryTarget", "FindTarget --NeedRest--> Wait")]
         [InlineData("narrow DiscoveryTarget", "FindTarget --NotFindPath--> Wait")]

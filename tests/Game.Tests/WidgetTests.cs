@@ -228,6 +228,18 @@ namespace Game.Tests
             Assert.Equal(activeAfter, switchScene.gameObject.activeSelf);
         }
 
+        [Fact]
+        public void SwitchSceneRunsTheCallbackThatTheFinishedOneStores()
+        {
+            GameLocalDataHelper.Instance.Read();
+            MySwitchScene switchScene = gbb.GetUIManager.SwitchScene();
+            int calls = 0;
+            switchScene.Play(0, () => switchScene.Play(1, () => calls++));
+            EngineLoop.Run(2f);
+            Assert.Equal(1, calls);
+            Assert.False(switchScene.gameObject.activeSelf);
+        }
+
         [Theory]
         [InlineData(ZoomRefer.Width, 640, 720, 0.5f)]
         [InlineData(ZoomRefer.Height, 640, 720, 1f)]

@@ -100,9 +100,11 @@ namespace ELROREL.UI
 
 			if( callback != null) //如果存在<回调>
 			{
-				callback(); //执行<回调>
-				// Cleared after running so a callback fires only once.
+				// Cleared before running so a callback fires only once, and one that it stores
+				// with a new Play stays.
+				Action finished = callback;
 				callback = null;
+				finished(); //执行<回调>
 			}
 		}
 	}

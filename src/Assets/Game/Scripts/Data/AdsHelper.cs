@@ -80,6 +80,10 @@ namespace Assets.Game.Scripts.Data
         private void requestInterstitialAd()
         {
             string adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+            if (_interstitialAd != null)
+            {
+                _interstitialAd.Destroy();
+            }
             _interstitialAd = new InterstitialAd(adUnitId);
             _interstitialAd.OnAdLoaded += handleInterstitialAdLoaded;
             _interstitialAd.OnAdFailedToLoad += handleInterstitialAdFailedToLoad;

@@ -42,6 +42,10 @@ namespace Assets.Game.Scripts.Data
                 while ((line = sr.ReadLine()) != null)
                 {
                     string[] kv = line.Split('|');
+                    if (kv.Length < 2)
+                    {
+                        continue;
+                    }
                     if (!_multLanguagePack.ContainsKey(kv[0]))
                     {
                         _multLanguagePack.Add(kv[0], kv[1]);
