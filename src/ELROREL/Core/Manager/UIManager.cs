@@ -59,7 +59,7 @@ namespace ELROREL.Core.Manager
 			GameObject go;
 			if( !_uiBuffer.TryGetValue( name, out go) || go == null)
 			{
-				go = Object.Instantiate( Resources.Load<GameObject>( "UI/" + name), uiRoot) as GameObject;
+				go = Object.Instantiate( Resources.Load<GameObject>( "UI/" + name), uiRoot);
 				_uiBuffer[name] = go;
 			}
 			go.SetActive( true);
@@ -109,7 +109,7 @@ namespace ELROREL.Core.Manager
 		{
 			if( _switchScene == null)
 			{
-				GameObject go = Object.Instantiate( Resources.Load<GameObject>( "UI/MySwitchScene")) as GameObject;
+				GameObject go = Object.Instantiate( Resources.Load<GameObject>( "UI/MySwitchScene"));
 				Object.DontDestroyOnLoad( go);
 				go.SetActive( false);
 				_switchScene = go.GetComponent<MySwitchScene>();

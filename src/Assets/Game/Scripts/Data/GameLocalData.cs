@@ -43,7 +43,7 @@ namespace Assets.Game.Scripts.Data
             ownedCarIDs.Add(1);
             getGoldBoxNumber = 0;
             nextGetGoldBoxTime = 0;
-            nickname = Assets.Game.Scripts.ConstValue.GetRandomNickname();
+            nickname = ConstValue.GetRandomNickname();
             bestScoreCollectionMode = 0;
             bestScoreDestroyMode = 0;
             bestScoreOccupyMode = 0;

@@ -14,7 +14,7 @@ namespace Assets.Game.Scripts.LANGame
     /// 游戏局域网管理器
     /// </summary>
     [AddComponentMenu("Game/LANGame/LANGameManager")]
-    public class LANGameManager : global::UnityEngine.Networking.NetworkBehaviour
+    public class LANGameManager : NetworkBehaviour
     {
         /// <summary>
         /// Match length in seconds; the server counts gameTimer down from this once a second.

@@ -61,7 +61,7 @@ namespace Assets.Game.Scripts.Map
             {
                 if (col.relativeVelocity.sqrMagnitude > brokenForce)
                 {
-                    var broken = Instantiate(GlobalRes.Instance.Effect_Broken, myRigidbody.position, Quaternion.identity) as GameObject;
+                    var broken = Instantiate(GlobalRes.Instance.Effect_Broken, myRigidbody.position, Quaternion.identity);
 
                     broken.GetComponent<Broken>().Play(blockColor, blockSize, blockCount);
 

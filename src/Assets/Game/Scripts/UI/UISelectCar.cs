@@ -28,18 +28,18 @@ namespace Assets.Game.Scripts.UI
 
     public override void Init()
     {
-      UIEventListener.Get(this.but_Close).onPress += new UIEventListener.BoolDelegate(this.onCloseButtonPressHandler);
-      UIEventListener.Get(this.but_CarBox).onPress += new UIEventListener.BoolDelegate(this.onCarBoxButtonPressHandler);
-      UIEventListener.Get(this.but_Confirm).onPress += new UIEventListener.BoolDelegate(this.onConfirmButtonPressHandler);
-      UIEventListener.Get(this.but_Shop).onPress += new UIEventListener.BoolDelegate(this.onShopButtonPressHandler);
-      PurchaseModule.Instance.onProcessPurchase += new System.Action(this.onProcessPurchaseHandler);
+      UIEventListener.Get(this.but_Close).onPress += this.onCloseButtonPressHandler;
+      UIEventListener.Get(this.but_CarBox).onPress += this.onCarBoxButtonPressHandler;
+      UIEventListener.Get(this.but_Confirm).onPress += this.onConfirmButtonPressHandler;
+      UIEventListener.Get(this.but_Shop).onPress += this.onShopButtonPressHandler;
+      PurchaseModule.Instance.onProcessPurchase += this.onProcessPurchaseHandler;
     }
 
     public override void Reset()
     {
       this._currentSelectCarID = GameLocalDataHelper.Instance.data.selectCarID;
       // Shows owned against total, e.g. 3 owned of 10 models reads "3/10".
-      this.lab_Tips.text = GameLocalDataHelper.Instance.data.ownedCarIDs.Count.ToString() + "/" + (object) GlobalRes.Instance.CarModels.Length;
+      this.lab_Tips.text = GameLocalDataHelper.Instance.data.ownedCarIDs.Count.ToString() + "/" + GlobalRes.Instance.CarModels.Length;
       // The car box effect is lit only while gold is at least 200.
       this.eff_CarBox.SetActive(GameLocalDataHelper.Instance.data.gold >= 200);
       // The old scroll view must go before a new one is made, or repeated Resets would stack views
@@ -49,7 +49,7 @@ namespace Assets.Game.Scripts.UI
       // The view is reset to the stored selection before the handler is hooked, so it can't fire
       // into this screen mid-setup; the explicit call below then fills the labels.
       this._scrollView3D.Reset(this._currentSelectCarID);
-      this._scrollView3D.onChangeSelectIdHandler += new System.Action<int, bool>(this.onChangeSelectHandler);
+      this._scrollView3D.onChangeSelectIdHandler += this.onChangeSelectHandler;
       // Assumes the stored selected car is unlocked, since it passes true without checking
       // ownership.
       this.onChangeSelectHandler(this._currentSelectCarID, true);
@@ -57,20 +57,20 @@ namespace Assets.Game.Scripts.UI
 
     public override void Dispose()
     {
-      UIEventListener.Get(this.but_Close).onPress -= new UIEventListener.BoolDelegate(this.onCloseButtonPressHandler);
-      UIEventListener.Get(this.but_CarBox).onPress -= new UIEventListener.BoolDelegate(this.onCarBoxButtonPressHandler);
-      UIEventListener.Get(this.but_Confirm).onPress -= new UIEventListener.BoolDelegate(this.onConfirmButtonPressHandler);
-      UIEventListener.Get(this.but_Shop).onPress -= new UIEventListener.BoolDelegate(this.onShopButtonPressHandler);
-      PurchaseModule.Instance.onProcessPurchase -= new System.Action(this.onProcessPurchaseHandler);
+      UIEventListener.Get(this.but_Close).onPress -= this.onCloseButtonPressHandler;
+      UIEventListener.Get(this.but_CarBox).onPress -= this.onCarBoxButtonPressHandler;
+      UIEventListener.Get(this.but_Confirm).onPress -= this.onConfirmButtonPressHandler;
+      UIEventListener.Get(this.but_Shop).onPress -= this.onShopButtonPressHandler;
+      PurchaseModule.Instance.onProcessPurchase -= this.onProcessPurchaseHandler;
       this.destroyScrollView3D();
     }
 
     private void destroyScrollView3D()
     {
       // Nothing to destroy on the first Reset or after Dispose.
-      if (!((Object) this._scrollView3D != (Object) null))
+      if (this._scrollView3D == null)
         return;
-      UnityEngine.Object.Destroy((Object) this._scrollView3D.myGameObject);
+      UnityEngine.Object.Destroy(this._scrollView3D.myGameObject);
     }
 
     /// <summary>
@@ -114,7 +114,7 @@ namespace Assets.Game.Scripts.UI
         return;
       ELROREL.Core.gbb.GetUIManager.CloseUIAndClearUIBuffer(this.myGameObject);
       // The car box is handed a callback that reopens this screen once it finishes.
-      ELROREL.Core.gbb.GetUIManager.OpenUI("UICarBox").GetComponent<UICarBox>().Reset((System.Action) (() => ELROREL.Core.gbb.GetUIManager.OpenUI("UISelectCar").GetComponent<UISelectCar>().Reset()));
+      ELROREL.Core.gbb.GetUIManager.OpenUI("UICarBox").GetComponent<UICarBox>().Reset(() => ELROREL.Core.gbb.GetUIManager.OpenUI("UISelectCar").GetComponent<UISelectCar>().Reset());
     }
 
     private void onConfirmButtonPressHandler(GameObject go, bool state)

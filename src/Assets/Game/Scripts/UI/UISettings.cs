@@ -31,12 +31,12 @@ namespace Assets.Game.Scripts.UI
 
     public override void Init()
     {
-      UIEventListener.Get(this.but_Close).onPress += new UIEventListener.BoolDelegate(this.onCloseButtonPressHandler);
-      UIEventListener.Get(this.but_Sound).onPress += new UIEventListener.BoolDelegate(this.onSoundButtonPressHandler);
-      UIEventListener.Get(this.but_Help).onPress += new UIEventListener.BoolDelegate(this.onHelpButtonPressHandler);
-      UIEventListener.Get(this.but_Shadow).onPress += new UIEventListener.BoolDelegate(this.onShadowButtonPressHandler);
-      UIEventListener.Get(this.but_Control).onPress += new UIEventListener.BoolDelegate(this.onControlButtonPressHandler);
-      this.pop_Language.onChange.Add(new EventDelegate(new EventDelegate.Callback(this.onLanguagePopupListChangeHandler)));
+      UIEventListener.Get(this.but_Close).onPress += this.onCloseButtonPressHandler;
+      UIEventListener.Get(this.but_Sound).onPress += this.onSoundButtonPressHandler;
+      UIEventListener.Get(this.but_Help).onPress += this.onHelpButtonPressHandler;
+      UIEventListener.Get(this.but_Shadow).onPress += this.onShadowButtonPressHandler;
+      UIEventListener.Get(this.but_Control).onPress += this.onControlButtonPressHandler;
+      this.pop_Language.onChange.Add(new EventDelegate(this.onLanguagePopupListChangeHandler));
     }
 
     public override void Reset()
@@ -64,11 +64,11 @@ namespace Assets.Game.Scripts.UI
 
     public override void Dispose()
     {
-      UIEventListener.Get(this.but_Close).onPress -= new UIEventListener.BoolDelegate(this.onCloseButtonPressHandler);
-      UIEventListener.Get(this.but_Sound).onPress -= new UIEventListener.BoolDelegate(this.onSoundButtonPressHandler);
-      UIEventListener.Get(this.but_Help).onPress -= new UIEventListener.BoolDelegate(this.onHelpButtonPressHandler);
-      UIEventListener.Get(this.but_Shadow).onPress -= new UIEventListener.BoolDelegate(this.onShadowButtonPressHandler);
-      UIEventListener.Get(this.but_Control).onPress -= new UIEventListener.BoolDelegate(this.onControlButtonPressHandler);
+      UIEventListener.Get(this.but_Close).onPress -= this.onCloseButtonPressHandler;
+      UIEventListener.Get(this.but_Sound).onPress -= this.onSoundButtonPressHandler;
+      UIEventListener.Get(this.but_Help).onPress -= this.onHelpButtonPressHandler;
+      UIEventListener.Get(this.but_Shadow).onPress -= this.onShadowButtonPressHandler;
+      UIEventListener.Get(this.but_Control).onPress -= this.onControlButtonPressHandler;
       // Clear removes every onChange delegate on the popup, not just this handler.
       this.pop_Language.onChange.Clear();
     }

@@ -30,11 +30,11 @@ namespace Assets.Game.Scripts.UI
 
     public override void Init()
     {
-      UIEventListener.Get(this.but_Close).onPress += new UIEventListener.BoolDelegate(this.onCloseButtonPressHandler);
-      UIEventListener.Get(this.but_SelectGoldUI).onPress += new UIEventListener.BoolDelegate(this.onSelectGoldUIButtonPressHandler);
-      UIEventListener.Get(this.but_SelectCarUI).onPress += new UIEventListener.BoolDelegate(this.onSelectCarUIButtonPressHandler);
-      UIEventListener.Get(this.but_RestorePurchase).onPress += new UIEventListener.BoolDelegate(this.onRestorePurchaseButtonPressHandler);
-      PurchaseHelper.Instance.onUpdate += new System.Action(this.onUpdateHandler);
+      UIEventListener.Get(this.but_Close).onPress += this.onCloseButtonPressHandler;
+      UIEventListener.Get(this.but_SelectGoldUI).onPress += this.onSelectGoldUIButtonPressHandler;
+      UIEventListener.Get(this.but_SelectCarUI).onPress += this.onSelectCarUIButtonPressHandler;
+      UIEventListener.Get(this.but_RestorePurchase).onPress += this.onRestorePurchaseButtonPressHandler;
+      PurchaseHelper.Instance.onUpdate += this.onUpdateHandler;
     }
 
     public override void Reset()
@@ -48,11 +48,11 @@ namespace Assets.Game.Scripts.UI
 
     public override void Dispose()
     {
-      UIEventListener.Get(this.but_Close).onPress -= new UIEventListener.BoolDelegate(this.onCloseButtonPressHandler);
-      UIEventListener.Get(this.but_SelectGoldUI).onPress -= new UIEventListener.BoolDelegate(this.onSelectGoldUIButtonPressHandler);
-      UIEventListener.Get(this.but_SelectCarUI).onPress -= new UIEventListener.BoolDelegate(this.onSelectCarUIButtonPressHandler);
-      UIEventListener.Get(this.but_RestorePurchase).onPress -= new UIEventListener.BoolDelegate(this.onRestorePurchaseButtonPressHandler);
-      PurchaseHelper.Instance.onUpdate -= new System.Action(this.onUpdateHandler);
+      UIEventListener.Get(this.but_Close).onPress -= this.onCloseButtonPressHandler;
+      UIEventListener.Get(this.but_SelectGoldUI).onPress -= this.onSelectGoldUIButtonPressHandler;
+      UIEventListener.Get(this.but_SelectCarUI).onPress -= this.onSelectCarUIButtonPressHandler;
+      UIEventListener.Get(this.but_RestorePurchase).onPress -= this.onRestorePurchaseButtonPressHandler;
+      PurchaseHelper.Instance.onUpdate -= this.onUpdateHandler;
     }
 
     public void SwitchUI(UIShopOpenType type)

@@ -21,7 +21,7 @@ namespace Assets.Game.Scripts.UI
 
     public override void Init()
     {
-      UIEventListener.Get(this.myGameObject).onPress += new UIEventListener.BoolDelegate(this.onPressHandler);
+      UIEventListener.Get(this.myGameObject).onPress += this.onPressHandler;
     }
 
     public override void Reset()
@@ -29,7 +29,7 @@ namespace Assets.Game.Scripts.UI
       this.lab_Get.text = LanguageHelper.Instance.GetString("GET");
       CarModel carModel = GlobalRes.Instance.GetCarModel(this.id);
       // With no model or product, the title and price labels keep their earlier text.
-      if ((Object) carModel != (Object) null)
+      if (carModel != null)
       {
         Product product = PurchaseHelper.Instance.GetProduct(carModel.productID);
         if (product != null)
@@ -44,7 +44,7 @@ namespace Assets.Game.Scripts.UI
 
     public override void Dispose()
     {
-      UIEventListener.Get(this.myGameObject).onPress -= new UIEventListener.BoolDelegate(this.onPressHandler);
+      UIEventListener.Get(this.myGameObject).onPress -= this.onPressHandler;
     }
 
     private void onPressHandler(GameObject go, bool state)
@@ -59,7 +59,7 @@ namespace Assets.Game.Scripts.UI
       else
       {
         CarModel carModel = GlobalRes.Instance.GetCarModel(this.id);
-        if ((Object) carModel == (Object) null)
+        if (carModel == null)
           return;
         this.shop.Buy(carModel.productID);
       }

@@ -17,7 +17,7 @@ namespace Assets.Game.Scripts.UI
 
     public override void Init()
     {
-      UIEventListener.Get(this.myGameObject).onPress += new UIEventListener.BoolDelegate(this.onPressHandler);
+      UIEventListener.Get(this.myGameObject).onPress += this.onPressHandler;
     }
 
     public override void Reset()
@@ -31,7 +31,7 @@ namespace Assets.Game.Scripts.UI
 
     public override void Dispose()
     {
-      UIEventListener.Get(this.myGameObject).onPress -= new UIEventListener.BoolDelegate(this.onPressHandler);
+      UIEventListener.Get(this.myGameObject).onPress -= this.onPressHandler;
     }
 
     private void onPressHandler(GameObject go, bool state)

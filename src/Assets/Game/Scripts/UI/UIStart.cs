@@ -40,20 +40,20 @@ namespace Assets.Game.Scripts.UI
     public override void Init()
     {
       this.playTween.resetOnPlay = true;
-      this.playTween.onFinished.Add(new EventDelegate(new EventDelegate.Callback(this.onUIPlayTweenFinishedHandler)));
-      UIEventListener.Get(this.but_SelectCar).onPress += new UIEventListener.BoolDelegate(this.onSelectCarButtonPressHandler);
-      UIEventListener.Get(this.but_RankingList).onPress += new UIEventListener.BoolDelegate(this.onRankingListButtonPressHandler);
-      UIEventListener.Get(this.but_Sets).onPress += new UIEventListener.BoolDelegate(this.onSetsButtonPressHandler);
-      UIEventListener.Get(this.but_Multiplayer).onPress += new UIEventListener.BoolDelegate(this.onMultiplayerButtonPressHandler);
-      UIEventListener.Get(this.but_Play).onPress += new UIEventListener.BoolDelegate(this.onPlayButtonPressHandler);
-      UIEventListener.Get(this.but_PlusGold).onPress += new UIEventListener.BoolDelegate(this.onPlusGoldButtonPressHandler);
-      PurchaseModule.Instance.onProcessPurchase += new System.Action(this.onUpdateShowGoldHandler);
+      this.playTween.onFinished.Add(new EventDelegate(this.onUIPlayTweenFinishedHandler));
+      UIEventListener.Get(this.but_SelectCar).onPress += this.onSelectCarButtonPressHandler;
+      UIEventListener.Get(this.but_RankingList).onPress += this.onRankingListButtonPressHandler;
+      UIEventListener.Get(this.but_Sets).onPress += this.onSetsButtonPressHandler;
+      UIEventListener.Get(this.but_Multiplayer).onPress += this.onMultiplayerButtonPressHandler;
+      UIEventListener.Get(this.but_Play).onPress += this.onPlayButtonPressHandler;
+      UIEventListener.Get(this.but_PlusGold).onPress += this.onPlusGoldButtonPressHandler;
+      PurchaseModule.Instance.onProcessPurchase += this.onUpdateShowGoldHandler;
     }
 
     public override void Reset()
     {
       // Clears any pending exit action so the entry tween's finish won't run it.
-      this.playTweenFinishedCallback = (System.Action) null;
+      this.playTweenFinishedCallback = null;
       // Group 101 is the entry tween; 102 is used on leaving.
       this.playTween.tweenGroup = 101;
       this.playTween.Play(true);
@@ -70,7 +70,7 @@ namespace Assets.Game.Scripts.UI
       // The guide arrow shows until Play sets guid to 1 the first time.
       this.guid_Arrow.SetActive(GameLocalDataHelper.Instance.data.guid < 1);
       // The arrow follows the player's car on screen; with no player it stays where it is.
-      if ((UnityEngine.Object) this.player != (UnityEngine.Object) null)
+      if (this.player != null)
         this.trans_Arrow.position = UIManager.WorldPositionToUIPosition(this.player.controller.myTransform.position, BaseGameMode.MainCamera);
       this.onUpdateShowGoldHandler();
     }
@@ -83,7 +83,7 @@ namespace Assets.Game.Scripts.UI
 
     private void Update()
     {
-      if (!((UnityEngine.Object) this.player != (UnityEngine.Object) null))
+      if (this.player == null)
         return;
       this.trans_Arrow.position = UIManager.WorldPositionToUIPosition(this.player.controller.myTransform.position, BaseGameMode.MainCamera);
     }
@@ -108,18 +108,18 @@ namespace Assets.Game.Scripts.UI
         return;
       this.playTweenFinishedCallback();
       // Cleared after the call so a later finish, like the entry tween, won't run it twice.
-      this.playTweenFinishedCallback = (System.Action) null;
+      this.playTweenFinishedCallback = null;
     }
 
     private void onSelectCarButtonPressHandler(GameObject go, bool state)
     {
       if (state)
         return;
-      this.closeUIStartAndPlayTween((System.Action) (() =>
+      this.closeUIStartAndPlayTween(() =>
       {
         ELROREL.Core.gbb.GetUIManager.CloseUI(this.myGameObject);
         ELROREL.Core.gbb.GetUIManager.OpenUI("UISelectCar").GetComponent<UISelectCar>().Reset();
-      }));
+      });
     }
 
     private void onRankingListButtonPressHandler(GameObject go, bool state)
@@ -133,11 +133,11 @@ namespace Assets.Game.Scripts.UI
     {
       if (state)
         return;
-      this.closeUIStartAndPlayTween((System.Action) (() =>
+      this.closeUIStartAndPlayTween(() =>
       {
         ELROREL.Core.gbb.GetUIManager.CloseUI(this.myGameObject);
         ELROREL.Core.gbb.GetUIManager.OpenUI("UISettings").GetComponent<UISettings>().Reset();
-      }));
+      });
     }
 
     private void onMultiplayerButtonPressHandler(GameObject go, bool state)
@@ -145,11 +145,11 @@ namespace Assets.Game.Scripts.UI
       if (state)
         return;
       // Multiplayer first plays the scene-switch transition, then loads the lobby scene.
-      this.closeUIStartAndPlayTween((System.Action) (() => ELROREL.Core.gbb.GetUIManager.SwitchScene().Play(0, (System.Action) (() =>
+      this.closeUIStartAndPlayTween(() => ELROREL.Core.gbb.GetUIManager.SwitchScene().Play(0, () =>
       {
         ELROREL.Core.gbb.GetUIManager.CloseUI(this.myGameObject);
-        LoadHelper.LoadScene("tnet-lobby", (System.Action) null);
-      }))));
+        LoadHelper.LoadScene("tnet-lobby", null);
+      }));
     }
 
     private void onPlayButtonPressHandler(GameObject go, bool state)
@@ -159,17 +159,17 @@ namespace Assets.Game.Scripts.UI
       // The first Play press ends the guide, but guid is not saved here.
       if (GameLocalDataHelper.Instance.data.guid < 1)
         GameLocalDataHelper.Instance.data.guid = 1;
-      this.closeUIStartAndPlayTween((System.Action) (() =>
+      this.closeUIStartAndPlayTween(() =>
       {
         ELROREL.Core.gbb.GetUIManager.CloseUI(this.myGameObject);
         // The title banner shows the localized mode name, then the game starts and the in-game UI
         // opens.
-        ELROREL.Core.gbb.GetUIManager.OpenUI("UITitle").GetComponent<UITitle>().Play(LanguageHelper.Instance.GetString(this.getGameModeName()), (System.Action) (() =>
+        ELROREL.Core.gbb.GetUIManager.OpenUI("UITitle").GetComponent<UITitle>().Play(LanguageHelper.Instance.GetString(this.getGameModeName()), () =>
         {
           BaseGameMode.Instance.StartGame();
           ELROREL.Core.gbb.GetUIManager.OpenUI("UIGame").GetComponent<UIGame>().Reset();
-        }));
-      }));
+        });
+      });
     }
 
     private void onPlusGoldButtonPressHandler(GameObject go, bool state)
@@ -202,13 +202,13 @@ namespace Assets.Game.Scripts.UI
     public override void Dispose()
     {
       this.playTween.onFinished.Clear();
-      UIEventListener.Get(this.but_SelectCar).onPress -= new UIEventListener.BoolDelegate(this.onSelectCarButtonPressHandler);
-      UIEventListener.Get(this.but_RankingList).onPress -= new UIEventListener.BoolDelegate(this.onRankingListButtonPressHandler);
-      UIEventListener.Get(this.but_Sets).onPress -= new UIEventListener.BoolDelegate(this.onSetsButtonPressHandler);
-      UIEventListener.Get(this.but_Multiplayer).onPress -= new UIEventListener.BoolDelegate(this.onMultiplayerButtonPressHandler);
-      UIEventListener.Get(this.but_Play).onPress -= new UIEventListener.BoolDelegate(this.onPlayButtonPressHandler);
-      UIEventListener.Get(this.but_PlusGold).onPress -= new UIEventListener.BoolDelegate(this.onPlusGoldButtonPressHandler);
-      PurchaseModule.Instance.onProcessPurchase -= new System.Action(this.onUpdateShowGoldHandler);
+      UIEventListener.Get(this.but_SelectCar).onPress -= this.onSelectCarButtonPressHandler;
+      UIEventListener.Get(this.but_RankingList).onPress -= this.onRankingListButtonPressHandler;
+      UIEventListener.Get(this.but_Sets).onPress -= this.onSetsButtonPressHandler;
+      UIEventListener.Get(this.but_Multiplayer).onPress -= this.onMultiplayerButtonPressHandler;
+      UIEventListener.Get(this.but_Play).onPress -= this.onPlayButtonPressHandler;
+      UIEventListener.Get(this.but_PlusGold).onPress -= this.onPlusGoldButtonPressHandler;
+      PurchaseModule.Instance.onProcessPurchase -= this.onUpdateShowGoldHandler;
     }
   }
 }

@@ -17,7 +17,7 @@ namespace Assets.Game.Scripts.UI
     public override void Init()
     {
       this.tween.resetOnPlay = true;
-      this.tween.onFinished.Add(new EventDelegate(new EventDelegate.Callback(this.onUIPlayTweenFinished)));
+      this.tween.onFinished.Add(new EventDelegate(this.onUIPlayTweenFinished));
     }
 
     public override void Reset()
