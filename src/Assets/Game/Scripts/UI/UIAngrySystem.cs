@@ -66,10 +66,10 @@ namespace Assets.Game.Scripts.UI {
 			// several frames.
 			if (_currentAngryValue < _targetAngryValue) {
 				_currentAngryValue++;
-				pb_AngryValueProgressBar.value = _currentAngryValue / 100f;
+				pb_AngryValueProgressBar.value = _currentAngryValue / (float)AngrySystem.TOTAL_ANGRY_VALUE;
 			} else {
-				// Fire plays only once the displayed value reaches exactly 100.
-				if (_currentAngryValue == 100 && !par_Fire.isPlaying) {
+				// Fire plays only once the displayed value reaches exactly the total.
+				if (_currentAngryValue == AngrySystem.TOTAL_ANGRY_VALUE && !par_Fire.isPlaying) {
 					par_Fire.Play();
 				}
 				// After a change the bar stays fully visible for 1 second, then fades out at one

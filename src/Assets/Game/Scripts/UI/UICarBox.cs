@@ -54,7 +54,7 @@ namespace Assets.Game.Scripts.UI {
 				Destroy(_currentGetCar.myGameObject);
 			}
 			
-			lab_Price.text = 200.ToString();
+			lab_Price.text = ConstValue.CARBOX_PRICE.ToString();
 			eff_Boom.Stop();
 			pan_Main.SetActive(true);
 			pan_Get.SetActive(false);
@@ -127,7 +127,7 @@ namespace Assets.Game.Scripts.UI {
 			// Gold is taken and the car added only here, at the end of the animation, not when Buy
 			// is pressed.
 			if (!GameLocalDataHelper.Instance.data.ownedCarIDs.Contains(_currentGetCarId)) {
-				GameLocalDataHelper.Instance.data.gold -= 200;
+				GameLocalDataHelper.Instance.data.gold -= ConstValue.CARBOX_PRICE;
 				GameLocalDataHelper.Instance.data.ownedCarIDs.Add(_currentGetCarId);
 				GameLocalDataHelper.Instance.Save();
 			}
@@ -184,7 +184,7 @@ namespace Assets.Game.Scripts.UI {
 			if (!state) {
 				// Gold and remaining cars are checked here, but the price is only charged later by
 				// the animation callback.
-				if (GameLocalDataHelper.Instance.data.gold >= 200) {
+				if (GameLocalDataHelper.Instance.data.gold >= ConstValue.CARBOX_PRICE) {
 					List<int> notOwnedCarIds = new List<int>();
 					int[] poolCarIds = GlobalRes.Instance.GoldCarPoolModel.ids;
 					for (int i = 0; i < poolCarIds.Length; i++) {

@@ -160,7 +160,7 @@ namespace Assets.Game.Scripts.UI
 			}
 
 			// 刷新购买车辆箱按钮
-			if (GameLocalDataHelper.Instance.data.gold >= 200)
+			if (GameLocalDataHelper.Instance.data.gold >= ConstValue.CARBOX_PRICE)
 			{
 				this.lab_BuyCarBox_Text.text = LanguageHelper.Instance.GetString("BUY GIFT");
 				this.pan_BuyCarBox.SetActive(true);
@@ -352,7 +352,7 @@ namespace Assets.Game.Scripts.UI
 						// This screen is closed before the gold box opens. Its callback reopens a
 						// fresh result screen and calls Reset, which recomputes the button states
 						// against the new time.
-						gbb.GetUIManager.OpenUI("UIGoldBox").GetComponent<UIGoldBox>().Reset(200, () =>
+						gbb.GetUIManager.OpenUI("UIGoldBox").GetComponent<UIGoldBox>().Reset(ConstValue.GOLDBOX_NUMBER_BIG, () =>
 						{
 							gbb.GetUIManager.OpenUI("UIResult").GetComponent<UIResult>().Reset();
 						});

@@ -40,8 +40,8 @@ namespace Assets.Game.Scripts.UI
       this._currentSelectCarID = GameLocalDataHelper.Instance.data.selectCarID;
       // Shows owned against total, e.g. 3 owned of 10 models reads "3/10".
       this.lab_Tips.text = GameLocalDataHelper.Instance.data.ownedCarIDs.Count.ToString() + "/" + GlobalRes.Instance.CarModels.Length;
-      // The car box effect is lit only while gold is at least 200.
-      this.eff_CarBox.SetActive(GameLocalDataHelper.Instance.data.gold >= 200);
+      // The car box effect is lit only while gold covers the car box price.
+      this.eff_CarBox.SetActive(GameLocalDataHelper.Instance.data.gold >= ConstValue.CARBOX_PRICE);
       // The old scroll view must go before a new one is made, or repeated Resets would stack views
       // and leave stale subscriptions on them.
       this.destroyScrollView3D();
