@@ -29,7 +29,7 @@ namespace ELROREL.UI
 
 		private Vector3 _localPoint; //局部坐标
 
-		private Vector3 _distacne; //距离
+		private Vector3 _distance; //距离
 
 		private Vector3 _direction; //方向
 
@@ -123,11 +123,11 @@ namespace ELROREL.UI
 			// Takes the last NGUI hit point in this object's local space, so the joystick center
 			// is the local origin.
 			_localPoint = myTransform.worldToLocalMatrix.MultiplyPoint( UICamera.lastHit.point); //计算射线相交世界坐标系统的对象本地坐标
-			_distacne = _localPoint; //计算距离(距离 = 本地坐标 - (0, 0, 0))
+			_distance = _localPoint; //计算距离(距离 = 本地坐标 - (0, 0, 0))
 			// A point exactly at the center gives a zero direction, and Atan2(0, 0) then yields an
 			// angle of 0.
-			_direction = _distacne.normalized; //计算方向(就是距离的单位)
-			_magnitude = _distacne.magnitude; //计算幅度
+			_direction = _distance.normalized; //计算方向(就是距离的单位)
+			_magnitude = _distance.magnitude; //计算幅度
 			// Radius must be nonzero. Intensity is not clamped: with radius 100 and a point at
 			// (150, 0), intensity is 1.5 while the button is placed at (100, 0).
 			_intensity = _magnitude / radius; //计算强度

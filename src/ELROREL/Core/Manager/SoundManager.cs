@@ -25,7 +25,7 @@ namespace ELROREL.Core.Manager
 		{
 			get
 			{
-				// Made again if a world reset destroyed it
+				// Made again if it was destroyed
 				if( _source == null)
 				{
 					GameObject go = new GameObject( "SoundManager");

@@ -41,9 +41,9 @@ namespace Assets.Game.Scripts.LANGame
         public override bool OnLobbyServerSceneLoadedForPlayer(GameObject lobbyPlayer, GameObject gamePlayer)
         {
             // The game player takes the lobby player's nickname.
-            var lobby = lobbyPlayer.GetComponent<LANLobbyPlayer>();
-            var player = gamePlayer.GetComponent<LANPlayerObject>();
-            player.nickname = lobby.nickname;
+            var lanLobbyPlayer = lobbyPlayer.GetComponent<LANLobbyPlayer>();
+            var lanPlayer = gamePlayer.GetComponent<LANPlayerObject>();
+            lanPlayer.nickname = lanLobbyPlayer.nickname;
             return true;
         }
     }

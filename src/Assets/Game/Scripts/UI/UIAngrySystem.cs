@@ -101,9 +101,9 @@ namespace Assets.Game.Scripts.UI {
 			pt_ClickNumber.Play(true);
 			// Box scale grows with taps and is capped at 100: 50 taps gives 0.5 * 5 + 1 = 3.5, 100
 			// or more gives 6.
-			float a = number / 100f;
-			float b = (a > 1f ? 1f : a) * 5f + 1;
-			tran_AngryBox.localScale = new Vector3(b, b, b);
+			float clickRatio = number / 100f;
+			float scale = (clickRatio > 1f ? 1f : clickRatio) * 5f + 1;
+			tran_AngryBox.localScale = new Vector3(scale, scale, scale);
 		}
 		
 		private void onClickTimerUpdateHandler(float per) {

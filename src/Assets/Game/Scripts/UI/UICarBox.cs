@@ -146,13 +146,13 @@ namespace Assets.Game.Scripts.UI {
 			_currentGetCar.myRigidbody.isKinematic = true;
 			_currentGetCar.GetComponent<Collider>().enabled = false;
 			
-			Transform transform1 = _currentGetCar.myTransform.Find("collision");
-			if (transform1 != null) {
-				Destroy(transform1.gameObject);
+			Transform collision = _currentGetCar.myTransform.Find("collision");
+			if (collision != null) {
+				Destroy(collision.gameObject);
 			}
-			Transform transform2 = _currentGetCar.myTransform.Find("effect");
-			if (transform2 != null) {
-				Destroy(transform2.gameObject);
+			Transform effect = _currentGetCar.myTransform.Find("effect");
+			if (effect != null) {
+				Destroy(effect.gameObject);
 			}
 			Destroy(_currentGetCar.myTransform.Find("triggerpoint").gameObject);
 			for (int i = 0; i < _currentGetCar.exhausts.Length; i++) {

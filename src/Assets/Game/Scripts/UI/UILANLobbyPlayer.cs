@@ -48,18 +48,18 @@ namespace Assets.Game.Scripts.UI
 		}
 
 		/// <summary>
-		/// Spawns a display-only copy of the car model at the given index under the placement
-		/// point; a negative index leaves the slot as it is.
+		/// Spawns a display-only copy of the car model with the given id under the placement
+		/// point; a negative id leaves the slot as it is.
 		/// </summary>
-		public void AddCar(int index)
+		public void AddCar(int carID)
 		{
-			if (index < 0) return;
+			if (carID < 0) return;
 
 			// Any car already in this slot is destroyed first, so repeated calls never stack
 			// models.
 			this.RemoveCar();
 
-			this.car = GameObject.Instantiate<GameObject>(GlobalRes.Instance.GetCarModel(index).prefab).GetComponent<Player.Controller>();
+			this.car = GameObject.Instantiate<GameObject>(GlobalRes.Instance.GetCarModel(carID).prefab).GetComponent<Player.Controller>();
 			this.car.carAnimation.CrossFade("wait");
 			// Physics is switched off so the lobby copy stays fixed on its placement point instead
 			// of falling or being pushed.
@@ -67,16 +67,16 @@ namespace Assets.Game.Scripts.UI
 			this.car.myRigidbody.isKinematic = true;
 			this.car.myGameObject.GetComponent<Collider>().enabled = false;
 
-			var elfin = this.car.myTransform.Find("collision");
-			if (elfin != null)
+			var child = this.car.myTransform.Find("collision");
+			if (child != null)
 			{
-				GameObject.Destroy(elfin.gameObject);
+				GameObject.Destroy(child.gameObject);
 			}
 
-			elfin = this.car.myTransform.Find("effect");
-			if (elfin != null)
+			child = this.car.myTransform.Find("effect");
+			if (child != null)
 			{
-				GameObject.Destroy(elfin.gameObject);
+				GameObject.Destroy(child.gameObject);
 			}
 
 			// Unlike "collision" and "effect", "triggerpoint" is not null-checked, so the car

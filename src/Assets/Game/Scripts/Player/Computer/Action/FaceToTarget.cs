@@ -9,7 +9,7 @@ namespace Assets.Game.Scripts.Player.Computer.Action
         public float angleThreshold;
 
         private float _angleDifference;
-        private float _angleThreshold;
+        private float _signedAngleDifference;
 
         public FaceToTarget(Computer computer, Vector3 targetPosition,float angleThreshold)
             : base(computer)
@@ -23,8 +23,8 @@ namespace Assets.Game.Scripts.Player.Computer.Action
             if (computer.isOnTheGround)
             {
                 _angleDifference = (360f - computer.controller.myRigidbody.rotation.eulerAngles.y + Quaternion.LookRotation(targetPosition - computer.controller.myRigidbody.position).eulerAngles.y) % 360f;
-                _angleThreshold = _angleDifference > 180 ? _angleDifference - 360f : _angleDifference;
-                if (Mathf.Abs(_angleThreshold) >= angleThreshold)
+                _signedAngleDifference = _angleDifference > 180 ? _angleDifference - 360f : _angleDifference;
+                if (Mathf.Abs(_signedAngleDifference) >= angleThreshold)
                 {
                     if (_angleDifference <= 180)
                     {
