@@ -12,7 +12,7 @@ using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
-    /// <summary>Jobs J5–J10: the main menu, a round, the result, select car, car box, settings.</summary>
+    /// <summary>The main menu, a round, the result, select car, car box, settings.</summary>
     public class RoundTests : World
     {
         // The main menu on a map of the given mode, as LoadRandomScene would pick it.
